@@ -1,0 +1,7 @@
+using Muneris;
+using Muneris.VirtualStore;
+
+public class MunerisProductMessageDelegate : IMunerisCallback, IProductMessageCallback {
+    public void OnProductMessageReceive(ProductMessage productMessage) {
+    }
+}

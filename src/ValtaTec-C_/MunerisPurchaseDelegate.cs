@@ -1,0 +1,5 @@
+using Muneris;
+using Muneris.VirtualStore;
+
+class MunerisPurchaseDelegate {
+}
