@@ -56,6 +56,7 @@ public class BoxesController : MonoBehaviour {
 			box.gameObject.SetActiveRecursively( true );
 			box.jackPotAmount = UnityEngine.Random.Range( 100, 300 );
 		}
+		( jackPotBox = boxes[ UnityEngine.Random.Range( 0, boxes.Count ) ] ).jackPotAmount = gameController.accumulatedJackPot;
 	}
 	
 }

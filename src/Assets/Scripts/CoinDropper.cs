@@ -58,7 +58,7 @@ public class CoinDropper : MonoBehaviour
             _coinDropTimeOut -= Time.deltaTime/Time.timeScale;
         }
 
-        if (gameController.gameState != GameController.GameState.Playing) return;
+        if (gameController.gameState != GameController.GameState.MainScreen) return;
         if(QuitGameDialogController.IsInQuitDialog()) return;
         if(TutorialController.IsInTutorial(true)) return;
         if(RatingViewController.IsRatingPopUp()) return;

@@ -15,7 +15,7 @@ public class DressUpActivator : MonoBehaviour
 	{
 		Vector3 hitPoint = Vector3.zero;
 		if (touchDetected (ref hitPoint)) {
-			if (gameController.gameState == GameController.GameState.Normal && !TutorialController.IsInTutorial(false)
+			if (gameController.gameState == GameController.GameState.MainScreen && !TutorialController.IsInTutorial(false)
 			    && !HelpPageController.IsInHelpPage ()  && !CrossPromoteViewController.IsCrossPromoting () 
 				&& !PromotionViewController.IsPromotionPopUp()
 			    && !OfflineRegenViewController.IsOfflineRegenPopUp ()) {

@@ -133,7 +133,7 @@ public class EventPopUpController : MonoBehaviour {
 	{
 		_eventPopUpList.Add (epc);
 		
-		if (GameController.SharedInstance.gameState != GameController.GameState.Normal) {
+		if (GameController.SharedInstance.gameState != GameController.GameState.MainScreen) {
 			return;
 		}
 		if (OfflineRegenViewController.IsOfflineRegenPopUp ()) {

@@ -31,7 +31,7 @@ public class FlagsController : MonoBehaviour {
 
 	public void setMaterial(WallController.wallMode mode) {
 		Material mat = null;
-		if(mode == WallController.wallMode.Standard) {
+		if(mode == WallController.wallMode.Normal) {
 			mat = matNormal;
 		}
 		if(mode == WallController.wallMode.Odie) {

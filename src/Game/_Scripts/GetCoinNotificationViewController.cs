@@ -18,7 +18,7 @@ public class GetCoinNotificationViewController : MonoBehaviour {
 	}
 
 	void Update(){
-		if( GameController.SharedInstance.gameState != TGameState.Selling ) {
+		if( GameController.SharedInstance.gameState != GameController.GameState.MainScreen ) {
             return;
         }
 		

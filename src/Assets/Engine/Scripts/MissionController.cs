@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using tk2dRuntime.TileMap;
 
 [System.Serializable]
 public class MissionInfo
@@ -132,7 +131,7 @@ public class MissionController : MonoBehaviour {
 		if( killerMode == CoinKiller.KillerMode.CollectCoin )
 		{
 			// Check the coin amount.
-			if( cC.coinType == CoinController.CoinType.Coin)
+			if( cC.coinType == CoinController.CoinType.Coin_1)
 				_coinCount += 1;
 			if( cC.coinType == CoinController.CoinType.Coin_2)
 				_coinCount += 2;

@@ -362,7 +362,7 @@ public class GameController : MonoBehaviour {
 
     #region Pickup Game
     private void onClickedRating ( RatingBtnType btnType ) {
-        if ( btnType == RatingBtnType.confirm ) {
+        if ( btnType == RatingBtnType.Rate ) {
             Application.OpenURL ( AppConfigController.GetCurrentAppConfig ().reviewURL );
             PlayerPrefs.SetInt ( "reviewed_" + AppConfigController.GetCurrentAppConfig ().version, 1 );
         }

@@ -1,0 +1,5 @@
+public enum CrossPromoteBtnType
+{
+    Close,
+    App
+}

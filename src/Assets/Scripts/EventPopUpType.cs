@@ -1,0 +1,11 @@
+public enum EventPopUpType {
+	Jackpot,
+	GetPuzzle,
+	LevelUp,
+	GetJellyBean,
+	JackpotChance,
+	TimesUp,
+	GetOneStamp,
+	GetStampCard,
+	GetCostume
+}

@@ -1,0 +1,38 @@
+// Test helpers: start the example's game as a player would, on its own PlayerPrefs file, running as the editor
+// (so that quitting does not end the test run).
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+static class Play {
+
+	public static string NewPrefs () {
+		return Path.Combine (Path.GetTempPath (), "coinpusher-" + Guid.NewGuid () + ".txt");
+	}
+
+	public static Game Start (string prefs = null, int seed = 1) {
+		Host.Platform = RuntimePlatform.OSXEditor;
+		UnityEngine.Random.seed = seed;
+		return new Game (prefs ?? NewPrefs ());
+	}
+
+	// the commands, one after another; what the last one printed
+	public static string Run (this Game game, params string[] commands) {
+		string output = string.Empty;
+		foreach (string command in commands) {
+			output = game.Do (command);
+		}
+		return output;
+	}
+
+	public static int Count (this Game game, CoinController.CoinType type) {
+		return game.TableItems ().FindAll (t => t == type).Count;
+	}
+
+	public static void NoScriptThrew () {
+		Assert.Empty (Host.Exceptions);
+	}
+}
