@@ -44,6 +44,9 @@ public class Game {
 			if (tapped == null) {
 				return "no active object " + w[1];
 			}
+			if (!this.OnScreen (w[1])) {
+				return w[1] + " is not on the screen";
+			}
 			Host.Tap (tapped);
 			Host.Frame ();
 			break;
@@ -109,6 +112,18 @@ public class Game {
 		}
 	}
 
+	// the jackpot wheel, boxes and slot handle are seen (so touched) only on their own screen, where the camera looks at them
+	bool OnScreen (string name) {
+		switch (name) {
+		case "JACKPOT_WHEEL":
+			return this.gc.gameState == GameController.GameState.JackPotWheel;
+		case "SLOT_HANDLE":
+			return this.gc.gameState == GameController.GameState.JackPotSlot;
+		default:
+			return !name.StartsWith ("BOX_") || this.gc.gameState == GameController.GameState.JackPotBox;
+		}
+	}
+
 	// physics' part: the oldest item on the table (of that type) slides into the named coin killer
 	string Push (string killerName, string type) {
 		GameObject killer = GameObject.Find (killerName);
@@ -141,6 +156,35 @@ public class Game {
 		}
 		lines.Add ("table: " + string.Join (", ", this.TableItems ().GroupBy (t => t).OrderBy (g => g.Key)
 			.Select (g => g.Key + " x" + g.Count ())));
+		// the table's 3D parts: its theme, the slot machine's flags (up at y 6, down at 3.5) and wheels, the jackpot wheel and slot
+		lines.Add ("theme: " + new[] { this.gc.table_Main, this.gc.table_Odie, this.gc.table_Arlene, this.gc.table_Orson }.First (t => t.activeSelf).name);
+		SlotMachine slot = this.gc.slotMachine;
+		lines.Add ("slot: flags " + this.gc.flags.flagTransforms.Count (f => f.position.y > 4.75f) + ", wheels "
+			+ string.Join (" ", new[] { slot.SlotL, slot.SlotM, slot.SlotR }.Select (w => w.Spinning ? "spinning" : w.slotValue.ToString ())));
+		UISprite[] lights = this.gc.inventoryController.jackpotLights;
+		lines.Add ("jackpot lights: " + string.Join (" ", Enumerable.Range (1, 9).Where (i => lights[i - 1].enabled && lights[i - 1].gameObject.activeInHierarchy)));
+		if (this.gc.gameState == GameController.GameState.JackPotWheel) {
+			lines.Add ("jackpot wheel: " + this.gc.jackPotController.spinState + " " + this.gc.jackPotController.COLOUR);
+		}
+		if (this.gc.gameState == GameController.GameState.JackPotSlot) {
+			SlotWheelJackPot jackpotSlot = this.gc.slotHandleController.slotWheel;
+			lines.Add ("jackpot slot: " + (jackpotSlot.Spinning ? "spinning" : jackpotSlot.slotValue.ToString ()));
+		}
+		// the open sub-screen's pictures (dolls, mission icons and stars, stamps on the card, puzzle pieces) and the costume worn
+		List<string> sprites = new List<string> ();
+		foreach (UISprite sprite in Object.FindObjectsOfType (typeof (UISprite))) {
+			Transform parent = sprite.transform.parent;
+			if (sprite.enabled && parent != null && (parent.gameObject == this.gc.puzzleController.puzzleDisplay
+				|| new[] { this.gc.uiMissions, this.gc.uiDolls, this.gc.uiStamps }.Contains (parent.gameObject))) {
+				sprites.Add (string.IsNullOrEmpty (sprite.spriteName) ? sprite.name : sprite.name + " " + sprite.spriteName);
+			}
+		}
+		if (sprites.Count > 0) {
+			lines.Add ("sprites: " + string.Join (", ", sprites));
+		}
+		if (this.gc.gameState == GameController.GameState.DressUp) {
+			lines.Add ("costume: " + this.gc.characterController.name);
+		}
 		return string.Join ("\n", lines);
 	}
 
@@ -675,6 +719,11 @@ public class Game {
 	void StartItem (CoinController.CoinType type, int i) {
 		GameObject item = (GameObject)Object.Instantiate (this.prefabs[type], new Vector3 (i % 5 - 2, 0, i / 5 + 6), Quaternion.identity);
 		item.transform.parent = this.coins.transform;
+	}
+
+	// tests only: an item of that type on the table, placed as the start items are
+	public void PlaceItem (CoinController.CoinType type) {
+		this.StartItem (type, 0);
 	}
 
 	SlotWheel Wheel (string name, GameObject parent) {

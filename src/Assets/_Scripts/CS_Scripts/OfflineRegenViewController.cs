@@ -103,7 +103,7 @@ public class OfflineRegenViewController : MonoBehaviour
 		uiL_RegenNum.text = numOfRegen.ToString();
 
 		uiLabel_offlineGen.text = lc.Get("While Offline") + ": "
-			+ (GameController.SharedInstance.haveBoughtReduceCoinRegenTime() ? (GameController.SharedInstance.coinsRegenerationSeconds_offline / 2f).ToString() : (GameController.SharedInstance.coinsRegenerationSeconds_offline.ToString())) + " "
+			+ (GameController.SharedInstance.haveBoughtReduceCoinRegenTime() ? (GameController.SharedInstance.coinsRegenerationSeconds_offline / 2f / 60f).ToString() : ((GameController.SharedInstance.coinsRegenerationSeconds_offline / 60f).ToString())) + " "
 			+ lc.Get("Minutes");
 		
 		uiLabel_playingGen.text = lc.Get("While Playing") + ": "

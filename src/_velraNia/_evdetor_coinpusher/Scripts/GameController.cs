@@ -597,6 +597,7 @@ public class GameController : MonoBehaviour {
     }
 
     private void onClickedQuitGame ( bool b ) {
+        isQuitDialogOpen = false;
         if ( b ) {
             this.StartCoroutine ( this.quitGame () );
         }
