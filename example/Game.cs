@@ -10,11 +10,11 @@ using Object = UnityEngine.Object;
 
 public class Game {
 
-	public static readonly string[] TutorialNames = { "TapToDropCoin", "Missions", "Costume", "Stamp", "ExtendPusher", "GiantCoin",
+	static readonly string[] TutorialNames = { "TapToDropCoin", "Missions", "Costume", "Stamp", "ExtendPusher", "GiantCoin",
 		"CoinShower", "SpeedPusher", "WallsUP", "WallsUPItem", "Pizza", "Doll", "Puzzle", "MysteryBox", "JellyBean" };
 	static readonly string[] ManualTutorials = { "TapToDropCoin", "Missions", "Costume", "Stamp" };
 
-	static readonly Type[] Widgets = { typeof (UILabel), typeof (UISprite), typeof (UISlicedSprite), typeof (UISlider) };
+	static readonly Type[] Widgets = { typeof (UILabel), typeof (UISprite), typeof (UISlicedSprite), typeof (UITexture), typeof (UISlider) };
 
 	public bool Ended;
 	public GameController gc;
@@ -225,13 +225,6 @@ public class Game {
 		return tween;
 	}
 
-	// a widget's material, as the editor gives one
-	static UITexture Texture (string name, GameObject parent) {
-		UITexture texture = Add<UITexture> (name, parent);
-		texture.material = new Material (Shader.Find ("Unlit/Transparent Colored"));
-		return texture;
-	}
-
 	// every unset widget, tween, object or transform field: a child named after the field
 	static void Fill (Component c, GameObject parent) {
 		foreach (FieldInfo f in c.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance)) {
@@ -243,8 +236,6 @@ public class Game {
 				f.SetValue (c, Obj (f.Name, parent));
 			} else if (f.FieldType == typeof (Transform)) {
 				f.SetValue (c, Obj (f.Name, parent).transform);
-			} else if (f.FieldType == typeof (UITexture)) {
-				f.SetValue (c, Texture (f.Name, parent));
 			} else if (typeof (UITweener).IsAssignableFrom (f.FieldType)) {
 				UITweener tween = (UITweener)Obj (f.Name, parent).AddComponent (f.FieldType);
 				tween.duration = 0.3f;
@@ -280,10 +271,6 @@ public class Game {
 		go.AddComponent<Rigidbody> ().isKinematic = true;
 		go.AddComponent<BoxCollider> ();
 		return go;
-	}
-
-	static Material Mat (string name) {
-		return new Material (Shader.Find ("Diffuse")) { name = name };
 	}
 
 	#endregion
@@ -385,10 +372,6 @@ public class Game {
 			inventory.jackpotLights[i] = Add<UISprite> ("jackpotLight_" + (i + 1), uiMain);
 		}
 		WallController walls = gc.wallController = Add<WallController> ("WallController");
-		walls.matNormal = Mat ("wall_Normal");
-		walls.matOdie = Mat ("wall_Odie");
-		walls.matArlene = Mat ("wall_Arlene");
-		walls.matOrson = Mat ("wall_Orson");
 		foreach (string side in new[] { "wall_L", "wall_R" }) {
 			GameObject wall = Obj (side, walls.gameObject);
 			wall.transform.position = new Vector3 (side == "wall_L" ? -6 : 6, -3, 10);
@@ -460,10 +443,6 @@ public class Game {
 		movement.retractedZ = 0;
 		movement.extendedZ = 4;
 		movement.moveSpeed = 1.5f;
-		gc.mat_pusherMain = Mat ("pusher_Main");
-		gc.mat_pusherOdie = Mat ("pusher_Odie");
-		gc.mat_pusherArlene = Mat ("pusher_Arlene");
-		gc.mat_pusherOrson = Mat ("pusher_Orson");
 
 		GameObject slot = Solid ("COINSLOT", new Vector3 (0, 10, 20));
 		slot.layer = 10;
@@ -514,10 +493,6 @@ public class Game {
 		slotMachine.SlotR = this.Wheel ("SlotR", slotMachine.gameObject);
 		FlagsController flags = gc.flags = Add<FlagsController> ("FlagsController");
 		flags.slotMachine = slotMachine;
-		flags.matNormal = Mat ("flag_Normal");
-		flags.matOdie = Mat ("flag_Odie");
-		flags.matArlene = Mat ("flag_Arlene");
-		flags.matOrson = Mat ("flag_Orson");
 		for (int i = 0; i < 5; i++) {
 			GameObject flag = Obj ("flag_" + (i + 1), flags.gameObject);
 			flag.transform.position = new Vector3 (i * 2 - 4, 6, 24);
@@ -756,8 +731,8 @@ public class Game {
 		b.costumeMode = mode;
 		b.labelColorOn = Color.white;
 		b.labelColorOff = Color.black;
-		Texture ("sprite_costume", b.gameObject);
-		Texture ("Sprite_QuestionMark", b.gameObject);
+		Add<UITexture> ("sprite_costume", b.gameObject);
+		Add<UITexture> ("Sprite_QuestionMark", b.gameObject);
 		Add<UISprite> ("sprite_panel", b.gameObject);
 		Add<UISprite> ("stampA", b.gameObject);
 		Add<UISprite> ("stampB", b.gameObject);
@@ -814,7 +789,7 @@ public class Game {
 		e.go_GetCostume = this.EventPopUp ("go_GetCostume", e);
 		e.ts_Costume = Tween<TweenScale> ("ts_Costume", e.go_GetCostume, e.gameObject, "finishCostumeTransition");
 		e.ts_CostumeDialog = Tween<TweenScale> ("ts_CostumeDialog", e.go_GetCostume);
-		e.uiT_GetCostume = Texture ("uiT_GetCostume", e.ts_Costume.gameObject);
+		e.uiT_GetCostume = Add<UITexture> ("uiT_GetCostume", e.ts_Costume.gameObject);
 		e.go_GetOneStamp = this.EventPopUp ("go_GetOneStamp", e);
 		e.ts_GetOneStamp = Tween<TweenScale> ("ts_GetOneStamp", e.go_GetOneStamp, e.gameObject, "finishOneStamp");
 		e.tc_GetOneStamp = Tween<TweenColor> ("tc_GetOneStamp", e.go_GetOneStamp);

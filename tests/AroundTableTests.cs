@@ -29,10 +29,6 @@ public class AroundTableTests {
 		game.Run ("resume");
 	}
 
-	static string Line (string screen, string label) {
-		return screen.Split ('\n').FirstOrDefault (l => l.StartsWith (label + ":"));
-	}
-
 	// 19
 	[Fact]
 	public void BackClosesWhatIsOpenFirstThenAsksToQuitAndQuitSaves () {
@@ -254,7 +250,7 @@ public class AroundTableTests {
 		Away (game, secondsAway);
 		string screen = game.Run ("wait 0.5", "show");
 		Assert.Contains ("label_coins: " + coins, screen);
-		Assert.Equal (regenerated == null ? null : "uiL_RegenNum: " + regenerated, Line (screen, "uiL_RegenNum"));
+		Assert.Equal (regenerated == null ? null : "uiL_RegenNum: " + regenerated, Play.Line (screen, "uiL_RegenNum"));
 		if (bought) {
 			Assert.Contains ("uiLabel_offlineGen: While Offline: 5.5 Minutes", screen);
 			Assert.Contains ("uiLabel_playingGen: While Playing: 15 Seconds", screen);
@@ -308,6 +304,7 @@ public class AroundTableTests {
 		string use = "click btn_UseInventoryItem_" + item;
 		game.Run (Enumerable.Repeat (use, held).ToArray ());
 		string screen = game.Run (use, "wait 1", "show");
+		Assert.Contains ("label_" + item + ": 00", screen);
 		Assert.Contains ("popup: promotion_root", screen);
 		Assert.Contains ("promotion_item_itemName: " + name, screen);
 		Assert.DoesNotContain ("promotion_root", game.Run ("key Escape", "wait 1", "show"));

@@ -2,6 +2,7 @@
 // (so that quitting does not end the test run).
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +27,15 @@ static class Play {
 			output = game.Do (command);
 		}
 		return output;
+	}
+
+	// the line of a `show` that starts with that name, or null
+	public static string Line (string screen, string name) {
+		return screen.Split ('\n').FirstOrDefault (l => l.StartsWith (name + ":"));
+	}
+
+	public static string Line (this Game game, string name) {
+		return Line (game.Show (), name);
 	}
 
 	public static int Count (this Game game, CoinController.CoinType type) {

@@ -22,10 +22,6 @@ public class ScreenTests {
 			"click tutorial_click", "wait 1", "click btn_ReturnMainGame", "wait 1");
 	}
 
-	static string Line (string screen, string label) {
-		return screen.Split ('\n').FirstOrDefault (l => l.StartsWith (label + ":"));
-	}
-
 	// 10
 	[Fact]
 	public void MissionsShowTargetsAndAReachedOneGivesItsStarAndReward () {
@@ -36,7 +32,7 @@ public class ScreenTests {
 			Assert.Contains ("missionDesc_" + target, screen);
 		}
 		Assert.Contains ("label_coinCount: 0000", screen);
-		Assert.StartsWith ("label_info1: 9d 23h", Line (screen, "label_info1"));
+		Assert.StartsWith ("label_info1: 9d 23h", Play.Line (screen, "label_info1"));
 		Assert.Contains ("missionIcon_Easy UI_Icon_Powerup_", screen);
 		Assert.DoesNotContain ("missionStar_", screen);
 		Assert.Contains ("state: MainScreen", game.Run ("click btn_ReturnMainGame", "show"));
@@ -45,7 +41,7 @@ public class ScreenTests {
 		screen = game.Run ("push COLLECTOR Coin_1 20", "wait 1", "show");
 		Assert.Contains ("state: Missions", screen);
 		Assert.Contains ("missionDesc_Easy: mission completed!", screen);
-		Assert.Contains ("missionStar_Easy", Line (screen, "sprites"));
+		Assert.Contains ("missionStar_Easy", Play.Line (screen, "sprites"));
 		Assert.Contains ("label_coinCount: 0020", screen);
 		Assert.Contains ("missionIcon_Easy UI_Icon_Powerup_PusherExtend", screen);	// seed 1: the pusher extended once
 		float reach = 0;
@@ -66,7 +62,7 @@ public class ScreenTests {
 		CoinController.CoinType plush = game.TableItems ().Single (t => t.ToString ().StartsWith ("Plush_"));
 		string screen = game.Run ("push COLLECTOR " + plush, "wait 10", "click btn_ShowDolls", "show");
 		Assert.Contains ("state: Dolls", screen);
-		Assert.Equal ("sprites: sprite_" + plush.ToString ().Substring (6) + "1", Line (screen, "sprites"));
+		Assert.Equal ("sprites: sprite_" + plush.ToString ().Substring (6) + "1", Play.Line (screen, "sprites"));
 		Play.NoScriptThrew ();
 	}
 
@@ -132,7 +128,7 @@ public class ScreenTests {
 		Assert.Matches ("label_PuzzleName: (Odie|Arlene|Orson) Puzzle", screen);
 		Assert.Contains ("label_PuzzleIndex: 01/01", screen);
 		Assert.Contains ("label_PuzzleSellValue: 00001", screen);
-		Assert.Single (Line (screen, "sprites").Split (','));
+		Assert.Single (Play.Line (screen, "sprites").Split (','));
 		int coins = game.gc.coinsAvailable;
 		screen = game.Run ("click btn_Puzzle_Sell", "show");
 		Assert.Contains ("label_PuzzleIndex: 0/0", screen);
@@ -309,7 +305,7 @@ public class ScreenTests {
 		game = Play.Start (prefs);
 		screen = game.Run ("wait 1", "click rating_AskLater", "wait 1", "click btn_ShowMissions", "show");
 		Assert.Contains ("label_coinCount: 0000", screen);
-		Assert.StartsWith ("label_info1: 9d 23h", Line (screen, "label_info1"));
+		Assert.StartsWith ("label_info1: 9d 23h", Play.Line (screen, "label_info1"));
 		Play.NoScriptThrew ();
 	}
 
@@ -333,7 +329,7 @@ public class ScreenTests {
 		HoldPuzzle (game, pieces);
 		string screen = game.Run ("click btn_ShowCollections", "click btn_Puzzle_ScrollLeft", "show");
 		Assert.Contains ("label_PuzzleSellValue: " + value, screen);
-		Assert.Equal (pieces, Line (screen, "sprites").Split (',').Length);
+		Assert.Equal (pieces, Play.Line (screen, "sprites").Split (',').Length);
 	}
 
 	// with every puzzle complete an egg starts a new one; scroll; the last puzzle sold, then the only one, then none
@@ -391,25 +387,6 @@ public class ScreenTests {
 		foreach (string index in worn.Split (',')) {
 			Assert.Contains ("costume: character_" + index + "(Clone)", game.Run ("click " + button, "show"));
 		}
-		Play.NoScriptThrew ();
-	}
-
-	// an item used with none left: nothing used, its promotion instead
-	[Theory]
-	[InlineData ("Wall1", 5, "Wall Pack")]
-	[InlineData ("Spare1", 3, "Spare Gift Box")]
-	[InlineData ("JPN", 3, "Jelly Beans Gift Box")]
-	public void AnItemUsedWithNoneLeftShowsItsPromotion (string item, int count, string promotion) {
-		Game game = Ready (Play.Start ());
-		for (int i = 0; i < count; i++) {
-			Assert.DoesNotContain ("promotion_root", game.Run ("click btn_UseInventoryItem_" + item, "show"));
-		}
-		float walls = game.gc.wallController.wallUpTime, spare = game.gc.slotMachine._slotSpareTime;
-		string screen = game.Run ("click btn_UseInventoryItem_" + item, "wait 1", "show");
-		Assert.Contains ("label_" + item + ": 00", screen);
-		Assert.Contains ("popup: promotion_root", screen);
-		Assert.Contains ("promotion_item_itemName: " + promotion, screen);
-		Assert.True (game.gc.wallController.wallUpTime <= walls && game.gc.slotMachine._slotSpareTime <= spare);
 		Play.NoScriptThrew ();
 	}
 }

@@ -15,10 +15,6 @@ public class SlotAndJackpotTests {
 		return game;
 	}
 
-	static string Line (Game game, string name) {
-		return game.Show ().Split ('\n').FirstOrDefault (l => l.StartsWith (name + ": ")) ?? string.Empty;
-	}
-
 	// two coins collected (the jackpot at 1002), the nine jackpot lights lit (a mission's reward), the jackpot wheel spun to its end
 	static Game SpunWheel (int seed) {
 		Game game = Table (seed);
@@ -34,11 +30,11 @@ public class SlotAndJackpotTests {
 	public void ACoinInTheSlotHoleRaisesAFlagAndTheWheelsPayTheirPrize () {
 		Game game = Table (2);
 		game.Run ("push SLOT_HOLE_L Coin_1", "wait 1");
-		Assert.Equal ("slot: flags 1, wheels MysteryBox MysteryBox MysteryBox", Line (game, "slot"));
+		Assert.Equal ("slot: flags 1, wheels MysteryBox MysteryBox MysteryBox", game.Line ("slot"));
 		game.Run ("wait 2.5");
-		Assert.Equal ("slot: flags 0, wheels spinning spinning spinning", Line (game, "slot"));
+		Assert.Equal ("slot: flags 0, wheels spinning spinning spinning", game.Line ("slot"));
 		game.Run ("wait 2");
-		Assert.Equal ("slot: flags 0, wheels Bundle50 Bundle50 Bundle50", Line (game, "slot"));
+		Assert.Equal ("slot: flags 0, wheels Bundle50 Bundle50 Bundle50", game.Line ("slot"));
 		game.Run ("wait 6");
 		Assert.Equal (19 + 50, game.Count (CoinType.Coin_1));
 		Play.NoScriptThrew ();
@@ -48,11 +44,11 @@ public class SlotAndJackpotTests {
 	public void CreditsGoByTheCoinUpToFive () {
 		Game game = Table (1);
 		game.Run ("push SLOT_HOLE_R Coin_2", "wait 1");
-		Assert.StartsWith ("slot: flags 2,", Line (game, "slot"));
+		Assert.StartsWith ("slot: flags 2,", game.Line ("slot"));
 		game.Run ("push SLOT_HOLE_R Coin_3", "push SLOT_HOLE_R Coin_1", "wait 1");
-		Assert.StartsWith ("slot: flags 5,", Line (game, "slot"));
+		Assert.StartsWith ("slot: flags 5,", game.Line ("slot"));
 		game.Run ("wait 2.5");
-		Assert.StartsWith ("slot: flags 4, wheels spinning", Line (game, "slot"));
+		Assert.StartsWith ("slot: flags 4, wheels spinning", game.Line ("slot"));
 		Play.NoScriptThrew ();
 	}
 
@@ -95,7 +91,7 @@ public class SlotAndJackpotTests {
 
 		// the player's own three jelly beans used first: then the promotion offers more
 		game.Run ("wait 5", "click btn_UseInventoryItem_JPN", "click btn_UseInventoryItem_JPN", "click btn_UseInventoryItem_JPN", "wait 1");
-		Assert.Equal ("jackpot lights: 2 5 8", Line (game, "jackpot lights"));
+		Assert.Equal ("jackpot lights: 2 5 8", game.Line ("jackpot lights"));
 		Spin (game, SlotValue.JackPot9, SlotValue.JackPot9, SlotValue.JackPot9);
 		screen = game.Run ("wait 1", "show");
 		Assert.Contains ("jackpot lights: 2 5 8 9", screen);
@@ -125,9 +121,9 @@ public class SlotAndJackpotTests {
 	public void WithSpareTimeTheMiddleWheelShowsTheSpare () {
 		Game game = Table (1);
 		game.Run ("click btn_UseInventoryItem_Spare1", "wait 1");
-		Assert.Equal ("labelTime_Slots: 00:59", Line (game, "labelTime_Slots"));
+		Assert.Equal ("labelTime_Slots: 00:59", game.Line ("labelTime_Slots"));
 		game.Run ("push SLOT_HOLE_L Coin_1", "wait 5.5");
-		Assert.Matches ("^slot: flags 0, wheels \\w+ Spare \\w+$", Line (game, "slot"));
+		Assert.Matches ("^slot: flags 0, wheels \\w+ Spare \\w+$", game.Line ("slot"));
 		Play.NoScriptThrew ();
 	}
 
@@ -144,7 +140,7 @@ public class SlotAndJackpotTests {
 
 		game.PlaceItem (CoinType.Function_Wall);
 		game.Run ("push COLLECTOR Function_Wall", "wait 1");
-		Assert.Equal ("labelTime_Walls: 00:13", Line (game, "labelTime_Walls"));
+		Assert.Equal ("labelTime_Walls: 00:13", game.Line ("labelTime_Walls"));
 
 		game.PlaceItem (CoinType.Function_Giant);
 		game.Run ("push COLLECTOR Function_Giant", "wait 1");
@@ -153,14 +149,14 @@ public class SlotAndJackpotTests {
 		game.PlaceItem (CoinType.MysteryBox);
 		UnityEngine.Random.seed = 1;
 		game.Run ("push COLLECTOR MysteryBox", "wait 1");
-		Assert.Equal ("labelTime_Walls: 00:26", Line (game, "labelTime_Walls"));
-		Assert.Equal ("label_desc: walls up (+15 sec)!", Line (game, "label_desc"));
+		Assert.Equal ("labelTime_Walls: 00:26", game.Line ("labelTime_Walls"));
+		Assert.Equal ("label_desc: walls up (+15 sec)!", game.Line ("label_desc"));
 
 		game.PlaceItem (CoinType.XP_15);
 		game.Run ("push COLLECTOR XP_15", "wait 1");
-		Assert.Equal ("label_level: lv 01", Line (game, "label_level"));
+		Assert.Equal ("label_level: lv 01", game.Line ("label_level"));
 		game.Run ("push COLLECTOR XP_15", "wait 1");
-		Assert.Equal ("label_level: lv 02", Line (game, "label_level"));
+		Assert.Equal ("label_level: lv 02", game.Line ("label_level"));
 
 		game.Run ("wait 5", "push COLLECTOR Egg", "wait 1");
 		Assert.Contains ("popup: go_GetPuzzle", game.Show ());
@@ -210,15 +206,15 @@ public class SlotAndJackpotTests {
 			game.PlaceItem (plush);
 		}
 		game.Run ("push COLLECTOR " + plush + " 3", "wait 2");
-		Assert.Equal ("theme: table_Main", Line (game, "theme"));
+		Assert.Equal ("theme: table_Main", game.Line ("theme"));
 		game.Run ("push COLLECTOR " + plush, "wait 1.5");
-		Assert.Equal ("theme: " + table, Line (game, "theme"));
-		Assert.Equal (bonus + ": 00:59", Line (game, bonus));
+		Assert.Equal ("theme: " + table, game.Line ("theme"));
+		Assert.Equal (bonus + ": 00:59", game.Line (bonus));
 		game.Run ("wait 58");
-		Assert.Equal ("theme: " + table, Line (game, "theme"));
+		Assert.Equal ("theme: " + table, game.Line ("theme"));
 		game.Run ("wait 2");
-		Assert.Equal ("theme: table_Main", Line (game, "theme"));
-		Assert.Equal (bonus + ": 00:00", Line (game, bonus));
+		Assert.Equal ("theme: table_Main", game.Line ("theme"));
+		Assert.Equal (bonus + ": 00:00", game.Line (bonus));
 		Play.NoScriptThrew ();
 	}
 
@@ -239,12 +235,12 @@ public class SlotAndJackpotTests {
 		Assert.Contains ("state: JackPotWheel", screen);
 		Assert.Contains ("jackpot wheel: Ready", screen);
 		game.Run ("tap JACKPOT_WHEEL", "wait 1", "tap JACKPOT_WHEEL");
-		Assert.StartsWith ("jackpot wheel: Spinning", Line (game, "jackpot wheel"));
+		Assert.StartsWith ("jackpot wheel: Spinning", game.Line ("jackpot wheel"));
 		game.Run ("wait 12");
-		for (int i = 0; i < 20 && Line (game, "jackpot wheel").StartsWith ("jackpot wheel: Spinning"); i++) {
+		for (int i = 0; i < 20 && game.Line ("jackpot wheel").StartsWith ("jackpot wheel: Spinning"); i++) {
 			game.Run ("wait 0.5");
 		}
-		Assert.Equal ("jackpot wheel: Finished " + colour, Line (game, "jackpot wheel"));
+		Assert.Equal ("jackpot wheel: Finished " + colour, game.Line ("jackpot wheel"));
 		screen = game.Run ("wait 3.5", "show");
 		Assert.Contains ("state: " + state, screen);
 		Assert.Equal (mysteryBoxes, game.Count (CoinType.MysteryBox));
@@ -270,7 +266,7 @@ public class SlotAndJackpotTests {
 		// the first frame of the spin turns it by about 8 degrees more
 		game.gc.jackPotController.jackPotWheel.localRotation = Quaternion.Euler (turn - 8, 0, 0);
 		game.Run ("tap JACKPOT_WHEEL");
-		Assert.Equal ("jackpot wheel: Spinning " + colour, Line (game, "jackpot wheel"));
+		Assert.Equal ("jackpot wheel: Spinning " + colour, game.Line ("jackpot wheel"));
 		Play.NoScriptThrew ();
 	}
 
@@ -281,31 +277,31 @@ public class SlotAndJackpotTests {
 	[Fact]
 	public void TheFirstBoxTappedPaysItsCoins () {
 		Game game = SpunWheel (1);
-		Assert.Equal ("state: JackPotBox", Line (game, "state"));
+		Assert.Equal ("state: JackPotBox", game.Line ("state"));
 		BoxController jackpotBox = game.gc.boxesController.boxes.Single (b => b.jackPotAmount == 1002);
 		BoxController box = game.gc.boxesController.boxes.First (b => b != jackpotBox);
 		BoxController other = game.gc.boxesController.boxes.Last (b => b != jackpotBox);
 		game.Run ("tap " + box.name, "wait 1", "tap " + other.name);
 		Assert.InRange (box.jackPotAmount, 100, 299);
-		Assert.Equal ("labelJackPotAward: " + box.jackPotAmount + " / coins!", Line (game, "labelJackPotAward"));
+		Assert.Equal ("labelJackPotAward: " + box.jackPotAmount + " / coins!", game.Line ("labelJackPotAward"));
 		Assert.True (other.gameObject.activeSelf);
 		game.Run ("wait 2.5");
-		Assert.Equal ("state: MainScreen", Line (game, "state"));
+		Assert.Equal ("state: MainScreen", game.Line ("state"));
 		game.Run ("wait " + (box.jackPotAmount / 10 + 1));
 		Assert.Equal (18 + box.jackPotAmount, game.Count (CoinType.Coin_1));
-		Assert.Equal ("label_accumulatedJackpot: 001002", Line (game, "label_accumulatedJackpot"));
+		Assert.Equal ("label_accumulatedJackpot: 001002", game.Line ("label_accumulatedJackpot"));
 		Play.NoScriptThrew ();
 	}
 
 	[Fact]
 	public void TheJackpotBoxPaysTheAccumulatedJackpotWhichRestartsAtAThousand () {
 		Game game = SpunWheel (3);
-		Assert.Equal ("state: JackPotBox", Line (game, "state"));
+		Assert.Equal ("state: JackPotBox", game.Line ("state"));
 		BoxController jackpotBox = game.gc.boxesController.boxes.Single (b => b.jackPotAmount == 1002);
 		game.Run ("tap " + jackpotBox.name, "wait 1");
-		Assert.Equal ("labelJackPotAward: JACKPOT!", Line (game, "labelJackPotAward"));
+		Assert.Equal ("labelJackPotAward: JACKPOT!", game.Line ("labelJackPotAward"));
 		game.Run ("wait 2.5");
-		Assert.Equal ("label_accumulatedJackpot: 001000", Line (game, "label_accumulatedJackpot"));
+		Assert.Equal ("label_accumulatedJackpot: 001000", game.Line ("label_accumulatedJackpot"));
 		game.Run ("wait 101");
 		Assert.Equal (18 + 1002, game.Count (CoinType.Coin_1));
 		Play.NoScriptThrew ();
@@ -320,12 +316,12 @@ public class SlotAndJackpotTests {
 	[InlineData (10, "WinJackPot", 1000)]
 	public void TheHandleSpinsTheJackpotSlotWhichPays (int pull, string win, int coins) {
 		Game game = SpunWheel (6);
-		Assert.Equal ("state: JackPotSlot", Line (game, "state"));
+		Assert.Equal ("state: JackPotSlot", game.Line ("state"));
 		UnityEngine.Random.seed = pull;
 		game.Run ("tap SLOT_HANDLE", "wait 1");
-		Assert.Equal ("jackpot slot: spinning", Line (game, "jackpot slot"));
+		Assert.Equal ("jackpot slot: spinning", game.Line ("jackpot slot"));
 		game.Run ("wait 4.5");
-		Assert.Equal ("jackpot slot: " + win, Line (game, "jackpot slot"));
+		Assert.Equal ("jackpot slot: " + win, game.Line ("jackpot slot"));
 		string screen = game.Run ("wait 2", "show");
 		Assert.Contains ("state: MainScreen", screen);
 		Assert.Contains ("label_accumulatedJackpot: " + (coins == 1000 ? "001000" : "001002"), screen);

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 // jobs.md 1-3: start a game, drop coins, collect coins
@@ -32,7 +31,7 @@ public class TableTests {
 		string after = game.Show ();
 		Assert.Contains ("label_level: lv 02", after);
 		foreach (string label in new[] { "label_coins", "label_accumulatedJackpot", "table" }) {
-			Assert.Contains (before.Split ('\n').First (l => l.StartsWith (label + ":")), after);
+			Assert.Contains (Play.Line (before, label), after);
 		}
 		Assert.DoesNotContain ("uiL_Title: Notice", after);
 		Assert.DoesNotContain ("tutorial_TapToDropCoin", after);

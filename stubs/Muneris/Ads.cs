@@ -18,12 +18,7 @@ namespace Muneris.BannerAd {
 		public BannerAdView BannerAdView;
 	}
 
-	public interface IBannerAdCallback : IMunerisCallback {
-		void OnBannerAdInit (BannerAdEvent bannerAdEvent);
-		void OnBannerAdLoad (BannerAdEvent bannerAdEvent, BannerAdResponse bannerAdResponse);
-		void OnBannerAdDismiss (BannerAdEvent bannerAdEvent);
-		void OnBannerAdFail (BannerAdEvent bannerAdEvent, BannerAdException e);
-	}
+	public interface IBannerAdCallback : IMunerisCallback {}
 
 	public static class BannerAds {
 		public static void RegisterBannerAd (BannerSize size) {}
@@ -39,14 +34,7 @@ namespace Muneris.Takeover {
 		public int? AvailableCount = 0;
 	}
 
-	public interface ITakeoverCallback : IMunerisCallback {
-		bool ShouldShowTakeover ();
-		void OnTakeoverRequestStart (TakeoverEvent takeoverEvent);
-		void OnTakeoverLoaded (TakeoverEvent takeoverEvent);
-		void OnTakeoverDismiss (TakeoverEvent takeoverEvent);
-		void OnTakeoverFail (TakeoverEvent takeoverEvent, TakeoverException exception);
-		void OnTakeoveRequestEnd (TakeoverEvent takeoverEvent);
-	}
+	public interface ITakeoverCallback : IMunerisCallback {}
 
 	public static class Takeovers {
 		public static bool ShowBuiltinUI;

@@ -32,8 +32,6 @@ namespace Muneris.VirtualStore {
 
 	public interface IPurchaseStatusCallback : IMunerisCallback {
 		void OnProductPackagePurchase (ProductPackage productPackage, VirtualStoreException exception);
-		void OnProductPackageDefer (ProductPackage productPackage, VirtualStoreException exception);
-		void OnProductPackageRestore (List<ProductPackage> productPackages, VirtualStoreException exception);
 	}
 
 	public interface IProductMessageCallback : IMunerisCallback {

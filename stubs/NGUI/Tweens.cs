@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+	public enum Method { Linear, EaseIn, EaseOut, BounceIn = 4 }
 	public Method method;
 	public float duration = 1f;
 	public GameObject eventReceiver;

@@ -312,7 +312,7 @@ namespace UnityEngine {
 		internal static void Defaults (object o, int depth) {
 			for (var t = o.GetType(); t != typeof(object) && t.Assembly != typeof(Host).Assembly; t = t.BaseType)
 				foreach (var f in t.GetFields(All)) {
-					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
+					if (!f.IsPublic || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
 					var ft = f.FieldType;
 					var v = f.GetValue(o);
 					if (v == null) {

@@ -16,8 +16,7 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		Escape = 27, R = 114
 	}
 
 	public struct Touch {
@@ -26,7 +25,6 @@ namespace UnityEngine {
 
 	public static class Input {
 		public static bool GetKeyDown (KeyCode key) { return Host.keys.Contains(key); }
-		public static bool GetKey (KeyCode key) { return Host.keys.Contains(key); }
 		public static bool GetMouseButtonDown (int button) { return button == 0 && Host.tapped != null; }
 		public static bool GetMouseButton (int button) { return GetMouseButtonDown(button); }
 		public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2, Screen.height / 2, 0); } }
@@ -46,12 +44,10 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			var g = Host.tapped;
 			if (g == null || !g.activeInHierarchy) return false;
-			var c = g.GetComponent<Collider>() ?? g.GetComponentInChildren<Collider>();
-			if (c == null || !c.enabled || (layerMask & 1 << c.gameObject.layer) == 0) return false;
+			var c = (Collider)g.GetComponentInChildren(typeof(Collider));
+			if (c == null || (layerMask & 1 << c.gameObject.layer) == 0) return false;
 			hitInfo.collider = c;
 			hitInfo.point = c.transform.position;
-			hitInfo.distance = Vector3.Distance(ray.origin, hitInfo.point);
-			hitInfo.normal = -ray.direction;
 			return true;
 		}
 	}
@@ -93,13 +89,12 @@ namespace UnityEngine {
 		public static void SetFloat (string key, float value) { P[key] = value; }
 		public static void SetString (string key, string value) { P[key] = value; }
 		public static bool HasKey (string key) { return P.ContainsKey(key); }
-		public static void DeleteKey (string key) { P.Remove(key); }
 		public static void DeleteAll () { P.Clear(); }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Spanish = 34 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { OSXEditor = 0, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum SystemLanguage { English = 10 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application {
 		public static RuntimePlatform platform { get { return Host.Platform; } }
@@ -117,32 +112,24 @@ namespace UnityEngine {
 			Host.Log.Add(line);
 		}
 		public static void Log (object message) { Write("", message); }
-		public static void Log (object message, Object context) { Write("", message); }
 		public static void LogWarning (object message) { Write("Warning: ", message); }
-		public static void LogWarning (object message, Object context) { Write("Warning: ", message); }
 		public static void LogError (object message) { Write("Error: ", message); }
-		public static void LogError (object message, Object context) { Write("Error: ", message); }
 	}
 
 	public class TextAsset : Object {
-		internal byte[] data;
 		public string text { get; internal set; }
-		public byte[] bytes { get { return data; } }
 	}
 
 	public static class Resources {
-		static readonly string[] texts = { ".txt", ".json", ".xml", ".bytes", ".csv", ".html", ".htm", ".yaml" };
-		public static Object Load (string path) { return Load(path, typeof(Object)); }
-		public static T Load<T> (string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load (string path, Type systemTypeInstance) {
+		public static Object Load (string path) {
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path), dir = Path.GetDirectoryName(file);
 			if (!Directory.Exists(dir)) return null;
 			foreach (var f in Directory.GetFiles(dir, Path.GetFileName(file) + ".*")) {
 				string ext = Path.GetExtension(f).ToLowerInvariant();
 				Object o = null;
-				if (texts.Contains(ext)) o = new TextAsset { text = File.ReadAllText(f), data = File.ReadAllBytes(f) };
+				if (ext == ".txt") o = new TextAsset { text = File.ReadAllText(f) };
 				else if (ext == ".png" || ext == ".jpg" || ext == ".jpeg") { var t = new Texture2D(2, 2); t.LoadImage(File.ReadAllBytes(f)); o = t; }
-				if (o != null && systemTypeInstance.IsInstanceOfType(o)) { o.name = Path.GetFileNameWithoutExtension(f); return o; }
+				if (o != null) { o.name = Path.GetFileNameWithoutExtension(f); return o; }
 			}
 			return null;
 		}
@@ -152,21 +139,17 @@ namespace UnityEngine {
 		static readonly HttpClient client = new HttpClient();
 		byte[] data;
 		Task task;
-		public string url { get; private set; }
 		public string error { get; private set; }
 		public WWW (string url) {
-			this.url = url;
 			if (url.StartsWith("http://") || url.StartsWith("https://"))
 				task = Task.Run(async () => { try { data = await client.GetByteArrayAsync(url); } catch (Exception e) { error = e.Message; } });
 			else try { data = File.ReadAllBytes(new Uri(url).LocalPath); } catch (Exception e) { error = e.Message; }
 		}
 		public bool isDone { get { return task == null || task.IsCompleted; } }
-		public byte[] bytes { get { return data ?? new byte[0]; } }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(data ?? new byte[0]); return t; } }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleCenter = 4 }
 	public class GUIStyle {
 		public TextAnchor alignment { get; set; }
 	}
@@ -179,7 +162,6 @@ namespace UnityEngine {
 	}
 	public static class GUI {
 		public static GUISkin skin = new GUISkin();
-		public static void Label (Rect position, string text) { Host.LastGUILabel = text; }
 		public static void Label (Rect position, string text, GUIStyle style) { Host.LastGUILabel = text; }
 	}
 }

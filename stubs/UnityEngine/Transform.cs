@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public class Transform : Component, IEnumerable {
 		internal Transform up;
@@ -20,9 +20,6 @@ namespace UnityEngine {
 			get { return up == null ? localRotation : up.rotation * localRotation; }
 			set { localRotation = up == null ? value : Quaternion.Inverse(up.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 TransformPoint (Vector3 p) {
 			p = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return up == null ? p : up.TransformPoint(p);
@@ -46,23 +43,12 @@ namespace UnityEngine {
 			}
 		}
 		public Transform root { get { return up == null ? this : up.root; } }
-		public int childCount { get { return kids.Count; } }
-		public Transform GetChild (int index) { return kids[index]; }
-		public Transform Find (string name) {
+		public Transform FindChild (string name) {
 			Transform t = this;
 			foreach (string n in name.Split('/')) if ((t = t.kids.Find(k => k.name == n)) == null) return null;
 			return t;
 		}
-		public Transform FindChild (string name) { return Find(name); }
-		public void Rotate (Vector3 axis, float angle, Space relativeTo) {
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void Rotate (Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate (Vector3 eulerAngles, Space relativeTo = Space.Self) {
-			var q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-		}
+		public void Rotate (Vector3 axis, float angle, Space relativeTo) { rotation = Quaternion.AngleAxis(angle, axis) * rotation; }
 		public IEnumerator GetEnumerator () { return kids.ToArray().GetEnumerator(); }
 	}
 }
