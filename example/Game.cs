@@ -112,9 +112,11 @@ public class Game {
 		}
 	}
 
-	// the jackpot wheel, boxes and slot handle are seen (so touched) only on their own screen, where the camera looks at them
+	// the jackpot wheel, boxes, slot handle and title's start are seen (so touched) only on their own screen, where the camera looks at them
 	bool OnScreen (string name) {
 		switch (name) {
+		case "TITLE_START":
+			return this.gc.gameState == GameController.GameState.Title;
 		case "JACKPOT_WHEEL":
 			return this.gc.gameState == GameController.GameState.JackPotWheel;
 		case "SLOT_HANDLE":
@@ -129,6 +131,9 @@ public class Game {
 		GameObject killer = GameObject.Find (killerName);
 		if (killer == null || killer.GetComponent<CoinKiller> () == null) {
 			return "no coin killer " + killerName;
+		}
+		if (!killer.GetComponent<Collider> ().isTrigger) {
+			return killerName + " is solid: nothing falls in";
 		}
 		foreach (Transform holder in this.coins.transform) {
 			CoinController item = holder.GetComponentInChildren<CoinController> ();

@@ -228,6 +228,7 @@ public class AroundTableTests {
 		Game game = Play.Start ();
 		Assert.Contains ("label_FPS: 30.00 FPS", game.Run ("wait 1", "show"));
 		Assert.Matches (@"^-?\d+ Days, -?\d+ Hours, -?\d+ Minutes, -?\d+ Seconds til launch\.$", Host.LastGUILabel);
+		Assert.Equal ("TITLE_START is not on the screen", game.Run ("tap TITLE_START"));
 		game.gc.setGameState (GameController.GameState.Title);
 		Assert.Contains ("state: Title", game.Run ("wait 1", "show"));
 		Assert.True (game.gc.uiTitle.activeSelf);
@@ -303,10 +304,12 @@ public class AroundTableTests {
 		Game game = Ready (Play.Start (prefs));
 		string use = "click btn_UseInventoryItem_" + item;
 		game.Run (Enumerable.Repeat (use, held).ToArray ());
-		string screen = game.Run (use, "wait 1", "show");
+		string screen = game.Run (use, "show");
 		Assert.Contains ("label_" + item + ": 00", screen);
 		Assert.Contains ("popup: promotion_root", screen);
 		Assert.Contains ("promotion_item_itemName: " + name, screen);
+		// OK clicked inside its opening turns it back; Escape then closes it
+		Assert.Contains ("popup: promotion_root", game.Run ("click promotion_OK", "wait 1", "show"));
 		Assert.DoesNotContain ("promotion_root", game.Run ("key Escape", "wait 1", "show"));
 		Assert.DoesNotContain ("promotion_root", game.Run (use, "wait 1", "show"));
 		game.Close ();

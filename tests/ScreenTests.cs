@@ -258,6 +258,7 @@ public class ScreenTests {
 		screen = game.Run ("wait 1", "show");
 		Assert.Contains ("labelType_Walls: ウォール発動！", screen);
 		Assert.Contains ("labelMissionTimeLeft: 9日", screen);
+		Assert.Contains ("tutorial_title: 着せ替え", game.Run ("tap DRESSUP", "wait 3", "show"));
 		Play.NoScriptThrew ();
 	}
 

@@ -278,6 +278,7 @@ public class SlotAndJackpotTests {
 	public void TheFirstBoxTappedPaysItsCoins () {
 		Game game = SpunWheel (1);
 		Assert.Equal ("state: JackPotBox", game.Line ("state"));
+		Assert.Equal ("COLLECTOR is solid: nothing falls in", game.Run ("push COLLECTOR"));
 		BoxController jackpotBox = game.gc.boxesController.boxes.Single (b => b.jackPotAmount == 1002);
 		BoxController box = game.gc.boxesController.boxes.First (b => b != jackpotBox);
 		BoxController other = game.gc.boxesController.boxes.Last (b => b != jackpotBox);

@@ -11,7 +11,6 @@ public abstract class UITweener : MonoBehaviour {
 	int dir;
 
 	public void Play (bool forward) {
-		if (dir == 0 && factor == (forward ? 1f : 0f)) return;
 		dir = forward ? 1 : -1;
 		enabled = true;
 	}
@@ -29,10 +28,12 @@ public abstract class UITweener : MonoBehaviour {
 		factor = duration > 0f ? Mathf.Clamp01(factor + dir * Time.deltaTime / duration) : end;
 		Sample(factor);
 		if (factor != end) return;
-		dir = 0;
-		enabled = false;
+		int was = dir;
 		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
 			eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+		if (dir != was) return;
+		dir = 0;
+		enabled = false;
 	}
 
 	protected abstract void Sample (float f);

@@ -404,7 +404,6 @@ public class EventPopUpController : MonoBehaviour {
 		for (int i = 0; i < ts_Stamp.Count; i++) {
 			if (i == amount - 1) {
 				ts_Stamp[i].gameObject.SetActive(true);
-				ts_Stamp[i].Reset();
 				ts_Stamp[i].Play(true);
 			}
 		}

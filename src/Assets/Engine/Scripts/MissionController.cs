@@ -489,7 +489,7 @@ public class MissionController : MonoBehaviour {
 		label_info1.text = (int)days + l.Get("days") + " " + (int)hours + l.Get("hours") + " " + (int)minutes + l.Get("minutes") + " " + (int)seconds + l.Get("seconds");
 		
 		// Check to see if the end of day is right!
-		if( diff <= 0 )
+		if( missionEndTime <= now )
 		{
 			generateNewMissions();
 		}
