@@ -423,6 +423,8 @@ public class Game {
 		bonus.prefab_Box = this.prefabs[CoinController.CoinType.MysteryBox];
 		bonus.prefab_Egg = this.prefabs[CoinController.CoinType.Egg];
 		bonus.prefabs_Plush_Odie.Add (this.prefabs[CoinController.CoinType.Plush_Odie]);
+		bonus.prefabs_Plush_Odie.Add (this.CoinPrefab (CoinController.CoinType.Plush_Odie, "coin_Plush_Odie_2"));	// Odie's second plush
+		bonus.prefabs_Plush_Odie[1].transform.GetComponentInChildren<CoinController> ().plushIndex = 1;
 		bonus.prefabs_Plush_Arlene.Add (this.prefabs[CoinController.CoinType.Plush_Arlene]);
 		bonus.prefabs_Plush_Orson.Add (this.prefabs[CoinController.CoinType.Plush_Orson]);
 		walls.bonusDropper = bonus;
@@ -680,7 +682,7 @@ public class Game {
 		Fill (cross, cross.root);
 		Callback (cross.ts_PopUp, cross, "finishAnimateClosePopUp");
 		foreach (CrossPromoteBtnType type in new[] { CrossPromoteBtnType.Close, CrossPromoteBtnType.App }) {
-			CrossPromotionBtn b = Add<CrossPromotionBtn> ("crossPromote_" + type, cross.root);
+			CrossPromoteBtn b = Add<CrossPromoteBtn> ("crossPromote_" + type, cross.root);
 			b.crossPromoteViewController = cross;
 			b.crossPromoteBtnType = type;
 		}

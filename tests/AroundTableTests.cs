@@ -143,9 +143,12 @@ public class AroundTableTests {
 	public void TheTableIsBackByTypeAndPlaceAfterAPauseOrAQuit () {
 		string prefs = Play.NewPrefs ();
 		Game game = Ready (Play.Start (prefs));
+		GameObject plush = (GameObject)UnityEngine.Object.Instantiate (game.gc.bonusDropper.prefabs_Plush_Odie[1]);	// Odie's second plush on the table
+		plush.transform.parent = game.gc.tableState.CoinsContainer.transform;
 		game.Run ("tap COINSLOT", "wait 0.5", "tap COINSLOT", "wait 0.5", "push COLLECTOR Coin_2", "wait 1", "pause");
 		List<string> table = Table (game);
-		Assert.Equal (24, table.Count);
+		Assert.Equal (25, table.Count);
+		Assert.Contains ("Plush_Odie 1 0.00 0.00 0.00", table);
 
 		game = Play.Start (prefs);
 		Assert.Equal (table, Table (game));
@@ -162,7 +165,7 @@ public class AroundTableTests {
 		foreach (Transform holder in game.gc.tableState.CoinsContainer.transform) {
 			CoinController item = holder.GetComponentInChildren<CoinController> ();
 			Vector3 p = item.transform.position;
-			items.Add (item.coinType + " " + p.x.ToString ("F2") + " " + p.y.ToString ("F2") + " " + p.z.ToString ("F2"));
+			items.Add (item.coinType + (item.coinType.ToString ().StartsWith ("Plush_") ? " " + item.plushIndex : "") + " " + p.x.ToString ("F2") + " " + p.y.ToString ("F2") + " " + p.z.ToString ("F2"));
 		}
 		items.Sort ();
 		return items;
@@ -181,7 +184,7 @@ public class AroundTableTests {
 		game.Run ("click btn_ReturnMainGame", "click tutorial_click", "wait 7");
 		// the daily stamp's tutorial
 		Assert.Contains ("tutorial: tutorial_Stamp", game.Show ());
-		// a level's egg while it is open: no second tutorial; the buttons and the slot blocked
+		// a level's egg while it is open: its tutorial waits; the buttons and the slot blocked
 		game.Run ("push COLLECTOR Coin_1 21", "push COLLECTOR Coin_2", "push COLLECTOR Coin_3", "wait 1");
 		screen = game.Run ("click btn_ShowMissions", "tap COINSLOT", "wait 1", "show");
 		Assert.Contains ("label_level: lv 02", screen);
@@ -191,10 +194,12 @@ public class AroundTableTests {
 		Assert.Contains ("label_coins: 00000045", screen);
 		Assert.Equal (0, game.Count (CoinController.CoinType.Coin_1));
 
-		// the 25th coin's plush: the Doll tutorial, which closes by itself
+		// closed: the egg's tutorial follows, and the 25th coin's plush brings the Doll tutorial after it
 		game.Run ("click tutorial_click", "wait 1", "push COLLECTOR Coin_2", "push COLLECTOR Coin_3", "wait 1");
-		Assert.Contains ("tutorial: tutorial_Doll", game.Show ());
-		Assert.DoesNotContain ("tutorial:", game.Run ("wait 4", "show"));
+		Assert.Contains ("tutorial: tutorial_Puzzle", game.Show ());
+		// the egg's tutorial, which would close by itself, tapped closed: the Doll tutorial keeps its own four seconds
+		Assert.Contains ("tutorial: tutorial_Doll", game.Run ("click tutorial_click", "wait 3.5", "show"));
+		Assert.DoesNotContain ("tutorial:", game.Run ("wait 2", "show"));
 		game.Close ();
 
 		screen = Play.Start (prefs).Run ("wait 1", "click rating_AskLater", "wait 8", "show");
@@ -336,6 +341,21 @@ public class AroundTableTests {
 		Assert.Contains ("popup: notice_root", screen);
 		Assert.Contains ("uiL_Title: Hi", screen);
 		Assert.Contains ("uiL_Title: Hurray", game.Run ("click notice_Close", "wait 1", "show"));
+		Play.NoScriptThrew ();
+	}
+
+	// a notice closed while an event pop-up shows: the one queued behind it still gets its four seconds
+	[Fact]
+	public void ANoticeClosedDuringAnEventPopUpLeavesTheNextItsTime () {
+		Game game = Play.Start ();
+		game.Run ("wait 1", "click notice_Close", "click tutorial_click", "wait 6", "click tutorial_click", "wait 1");
+		game.gc.costumes.awardStamp ("Daily");	// two more stamps: two pop-ups, one after the other
+		game.gc.costumes.awardStamp ("Daily");
+		game.Run ("wait 1", "message text Hi Hello there", "wait 0.5", "click notice_Close", "wait 5.5");
+		Assert.Equal ("uiLabel_OneStamp: +20", game.Line ("uiLabel_OneStamp"));
+		game.Run ("wait 3");
+		Assert.Null (game.Line ("uiLabel_OneStamp"));
+		Assert.Equal ("label_coins: 00000055", game.Line ("label_coins"));
 		Play.NoScriptThrew ();
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -167,6 +168,22 @@ public class ScreenTests {
 		Play.NoScriptThrew ();
 	}
 
+	// a new day's stamps are given once, though the app was killed in the background after them
+	[Fact]
+	public void ADaysStampsAreGivenOnceThoughTheAppIsKilled () {
+		string prefs = Play.NewPrefs ();
+		Ready (Play.Start (prefs)).Close ();
+		// a save from yesterday, as the game writes its date
+		MethodInfo encrypt = typeof (PlayerData).GetMethod ("Encrypt", BindingFlags.NonPublic | BindingFlags.Static);
+		PlayerPrefs.SetString ("dailystamp_date", (string)encrypt.Invoke (null, new object[] { DateTime.Today.AddDays (-1).ToString () }));
+		PlayerPrefs.Save ();
+		Game game = Play.Start (prefs);
+		Assert.Contains ("uiLabel_OneStamp: +15", game.Run ("wait 1", "click rating_AskLater", "wait 1", "show"));
+		game.Run ("wait 5", "pause");
+		Assert.DoesNotContain ("uiLabel_OneStamp", Play.Start (prefs).Run ("wait 2", "show"));
+		Play.NoScriptThrew ();
+	}
+
 	// 15
 	[Fact]
 	public void DressUpWearsTheNextUnlockedCostumeKeptAtTheNextStart () {
@@ -308,6 +325,12 @@ public class ScreenTests {
 		Assert.Contains ("label_coinCount: 0000", screen);
 		Assert.StartsWith ("label_info1: 9d 23h", Play.Line (screen, "label_info1"));
 		Play.NoScriptThrew ();
+		game.Close ();
+
+		PlayerData.missionEndTime = DateTime.Now.AddHours (30);	// a save whose missions end in a day and six hours
+		screen = Play.Start (prefs).Run ("wait 1", "show");
+		Assert.Equal ("labelMissionTimeLeft: 1d", Play.Line (screen, "labelMissionTimeLeft"));
+		Play.NoScriptThrew ();
 	}
 
 	// a puzzle holding that many pieces, as a save holds it
@@ -374,6 +397,26 @@ public class ScreenTests {
 		string screen = game.Run ("click btn_ShowStamps", "show");
 		Assert.Contains ("stampCardLabel: You have 0", screen);
 		Assert.DoesNotContain ("stamp_1", screen);
+		Play.NoScriptThrew ();
+	}
+
+	// a costume whose cards needed were lowered below those held unlocks at the next card
+	[Fact]
+	public void ACostumeNeedingFewerCardsThanHeldUnlocksAtTheNextCard () {
+		string prefs = Play.NewPrefs ();
+		Game game = Ready (Play.Start (prefs));
+		CostumeController.CostumeInfo second = game.gc.costumes.costumeInfo[2];
+		second.stampCardsRequired = 5;	// a save from when the second costume needed 5 cards, 3 of them held
+		second.stampCardsGot = 3;
+		game.Close ();
+		game = Play.Start (prefs);
+		game.Run ("wait 1", "click rating_AskLater", "wait 1");
+		Assert.Equal (2, game.gc.costumes.costumeInfo[2].stampCardsRequired);
+		for (int i = 1; i < 20; i++) {	// the first costume's card finished, then one for the second
+			game.gc.costumes.awardStamp ("Daily");
+		}
+		Assert.Equal (4, game.gc.costumes.costumeInfo[2].stampCardsGot);
+		Assert.True (game.gc.costumes.costumeInfo[2].unlocked);
 		Play.NoScriptThrew ();
 	}
 

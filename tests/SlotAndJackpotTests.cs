@@ -89,8 +89,9 @@ public class SlotAndJackpotTests {
 		game.Run ("wait 3");
 		Assert.Equal (24 + 3, game.TableItems ().Count);
 
-		// the player's own three jelly beans used first: then the promotion offers more
-		game.Run ("wait 5", "click btn_UseInventoryItem_JPN", "click btn_UseInventoryItem_JPN", "click btn_UseInventoryItem_JPN", "wait 1");
+		// the power-up's and the XP items' tutorials one after the other; the player's own three jelly beans used first:
+		// then the promotion offers more
+		game.Run ("wait 7", "click btn_UseInventoryItem_JPN", "click btn_UseInventoryItem_JPN", "click btn_UseInventoryItem_JPN", "wait 1");
 		Assert.Equal ("jackpot lights: 2 5 8", game.Line ("jackpot lights"));
 		Spin (game, SlotValue.JackPot9, SlotValue.JackPot9, SlotValue.JackPot9);
 		screen = game.Run ("wait 1", "show");

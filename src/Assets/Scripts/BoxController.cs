@@ -40,7 +40,7 @@ public class BoxController : MonoBehaviour {
 						return false;
 					}
 				} else { 
-					return true;
+					return Input.touchCount > 0 || Input.GetMouseButtonDown(0);
 				}
 			}
 		}

@@ -190,7 +190,7 @@ public class CoinDropper : MonoBehaviour
 
                     }
                     else
-                        return true;
+                        return Input.touchCount > 0 || Input.GetMouseButton(0);
             
                 }
             }

@@ -28,6 +28,11 @@ public class CostumeButtonController : MonoBehaviour
         _labelCards = (UILabel)transform.FindChild("Label_Quantity").GetComponent(typeof(UILabel));
         _labelGotIt = (UILabel)transform.FindChild("Label_GOTIT").GetComponent(typeof(UILabel));
     }
+
+    void OnDestroy()
+    {
+        GameController.GameStateChanged -= gameStateChange;
+    }
     void Update()
     {
     }

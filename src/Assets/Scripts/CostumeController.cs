@@ -44,7 +44,7 @@ public class CostumeController : MonoBehaviour
         addListener();
 	}
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         removeListener();
     }
@@ -153,7 +153,7 @@ public class CostumeController : MonoBehaviour
 			costumeInfo[curObjIndex].stampCardsGot ++;
             EventPopUpController.ShowEventPopUp(new EventPopUpClass(EventPopUpType.GetStampCard));
 
-            if(costumeInfo[curObjIndex].stampCardsGot == costumeInfo[curObjIndex].stampCardsRequired)
+            if(costumeInfo[curObjIndex].stampCardsGot >= costumeInfo[curObjIndex].stampCardsRequired)
             {
                 costumeInfo[curObjIndex].unlocked = true;
                 EventPopUpController.ShowEventPopUp(new EventPopUpClass(EventPopUpType.GetCostume, "UI_Costume_"+costumeInfo[curObjIndex].spriteIndex));

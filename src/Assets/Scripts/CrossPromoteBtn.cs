@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CrossPromotionBtn : MonoBehaviour
+public class CrossPromoteBtn : MonoBehaviour
 {
     public CrossPromoteViewController crossPromoteViewController;
     public CrossPromoteBtnType crossPromoteBtnType;

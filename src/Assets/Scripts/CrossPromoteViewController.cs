@@ -108,7 +108,7 @@ public class CrossPromoteViewController : MonoBehaviour
     
     void enablePopUp(bool b)
     {
-        MunerisCallBacks.Instance.ShowBottomMunerisBannerAd();
+        if (b) MunerisCallBacks.Instance.ShowBottomMunerisBannerAd();
         root.SetActive(b);
         _isOpeningPopUp = b;
     }

@@ -67,7 +67,7 @@ public class DressUpActivator : MonoBehaviour
 				return false;
 			}
 			
-			return true;
+			return Input.touchCount > 0 || Input.GetMouseButtonDown(0);
 		}
 		
 		return false;

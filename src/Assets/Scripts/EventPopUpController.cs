@@ -152,6 +152,10 @@ public class EventPopUpController : MonoBehaviour {
 		if (TutorialController.IsInTutorial (false)) {
 			return;
 		}
+
+		if (_isShowingEventPopUp) {
+			return;
+		}
 		
 		if (_eventPopUpList.Count < 1) {
 			return;

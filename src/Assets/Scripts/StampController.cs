@@ -47,11 +47,17 @@ public class StampController : MonoBehaviour {
 		if (DateTime.Today.ToString () != _dailyStamp_Date)
 		{
 			_dailyStamp_Date = DateTime.Today.ToString();
+			PlayerData.dailyStamp_Date = _dailyStamp_Date;
 			dailyStamp_Shop = false;
 			dailyStamp_Visit = false;
 			dailyStamp_Get100Coins = false;
 			dailyStamp_coinCount = 0;
 		}
+	}
+
+	void OnDestroy () {
+		GameController.GameStateChanged -= gameStateChange;
+		CoinKiller.CoinKilled -= CoinDestroyedEvent;
 	}
 	
 	public void OnApplicationQuit()

@@ -59,7 +59,7 @@ public class StartButtonController : MonoBehaviour {
 						return false;
 				}
 				else
-					return true;
+					return Input.touchCount > 0 || Input.GetMouseButtonDown(0);
 			}
 		}
 		return false;

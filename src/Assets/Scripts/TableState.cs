@@ -135,6 +135,7 @@ public class TableState : MonoBehaviour {
 			{
 				coinData cD = new coinData();
 				cD.coinType = cC.coinType;
+				cD.plushIndex = cC.plushIndex;
 				cD.parentPosition = child.position;
 				cD.parentRotation = child.rotation;
 				cD.coinPosition = cC.transform.localPosition;

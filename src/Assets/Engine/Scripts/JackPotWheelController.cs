@@ -142,7 +142,7 @@ public class JackPotWheelController : MonoBehaviour {
 				if(Input.GetMouseButtonDown(0))	{ return true; }
 				else { return false; }
 			}
-            return true;
+            return Input.touchCount > 0 || Input.GetMouseButtonDown(0);
         }
         return false;
     }

@@ -76,7 +76,6 @@ public class LocalizationManager : MonoBehaviour {
 	public static void SwitchLanguage(string toLanguage)
 	{
 		PlayerPrefs.SetString("PlayerLanguage", toLanguage);
-		Localization.instance.currentLanguage = toLanguage;
 		
 		if (toLanguage != Localization.instance.currentLanguage)
 		{

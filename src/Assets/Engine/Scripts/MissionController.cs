@@ -45,7 +45,7 @@ public class MissionInfo
 	public MissionInfo(MissionReward reward, MissionObjective objective, int coins)
 	{
 		missionReward = reward;
-		objective = objective;
+		missionObjective = objective;
 		requiredCoins = coins;
 	}
 	
@@ -97,6 +97,12 @@ public class MissionController : MonoBehaviour {
 		CoinKiller.CoinKilled += CoinDestroyedEvent;
 		
 		loadMissions();
+	}
+	
+	void OnDestroy()
+	{
+		GameController.GameStateChanged -= gameStateChange;
+		CoinKiller.CoinKilled -= CoinDestroyedEvent;
 	}
 	
 	void OnApplicationPause(bool pause)
@@ -412,7 +418,7 @@ public class MissionController : MonoBehaviour {
 		case MissionInfo.MissionReward.Powerup_Slot3:		sprite.spriteName = "UI_Icon_SpareSlot_3min";						break;
 		case MissionInfo.MissionReward.Powerup_Puzzle5:		sprite.spriteName = "UI_Icon_Powerup_Puzzle_5min";					break;
 		case MissionInfo.MissionReward.Powerup_Puzzle15:	sprite.spriteName = "UI_Icon_Powerup_Puzzle_15min";					break;
-		case MissionInfo.MissionReward.Powerup_JPN:			missionIcon_Easy.spriteName = "UI_Icon_Powerup_JackpotNumber";
+		case MissionInfo.MissionReward.Powerup_JPN:			sprite.spriteName = "UI_Icon_Powerup_JackpotNumber";
 			break;
 		case MissionInfo.MissionReward.Plush_Odie:			sprite.spriteName = "UI_Icon_Odie";									break;
 		case MissionInfo.MissionReward.Plush_Arlene:		sprite.spriteName = "UI_Icon_Arlene";								break;
@@ -455,11 +461,11 @@ public class MissionController : MonoBehaviour {
 
 		Localization l = Localization.instance;
 		
-		if(days > 1){
+		if(days >= 1){
 			return (int)days + l.Get("days");
-		}else if(hours > 1){
+		}else if(hours >= 1){
 			return (int)hours + l.Get("hours");
-		}else if(minutes > 1){
+		}else if(minutes >= 1){
 			return (int)minutes + l.Get("minutes");
 		}else{
 			return (int)seconds + l.Get("seconds");

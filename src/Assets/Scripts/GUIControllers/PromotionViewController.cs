@@ -64,7 +64,7 @@ public class PromotionViewController : MonoBehaviour
     
     private void enablePopUp(bool b)
 	{
-		MunerisCallBacks.Instance.ShowBottomMunerisBannerAd();
+		if(b) MunerisCallBacks.Instance.ShowBottomMunerisBannerAd();
 		root.SetActive(b);
 		_isOpeningPopUp = b;
     }

@@ -58,6 +58,12 @@ public class PuzzleController : MonoBehaviour {
 
 		refreshUI();
     }
+
+    void OnDestroy ()
+    {
+        GameController.GameStateChanged -= gameStateChange;
+        CoinKiller.CoinKilled           -= CoinDestroyedEvent;
+    }
     public void OnApplicationQuit()
     {
         PlayerData.savePuzzleData(this);

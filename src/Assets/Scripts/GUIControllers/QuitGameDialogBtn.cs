@@ -15,5 +15,6 @@ public class QuitGameDialogBtn : MonoBehaviour {
 		if(!_canClick) { return; }
 		
 		quitGameDialogController.clickBtn(quitGameDialogBtnType);
+		_canClick = false;
 	}
 }

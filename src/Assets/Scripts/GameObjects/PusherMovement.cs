@@ -22,7 +22,7 @@ public class PusherMovement : MonoBehaviour {
 					_isExtending = true;
 				}
 			}	
-			rigidbody.MovePosition(new Vector3(0, 0, newZ));
+			rigidbody.MovePosition(new Vector3(transform.position.x, transform.position.y, newZ));
 	
 	}
 

@@ -71,7 +71,7 @@ public class OfflineRegenViewController : MonoBehaviour
     /// </summary>
     private void enablePopUp(bool b)
     {
-        MunerisCallBacks.Instance.ShowBottomMunerisBannerAd();
+        if (b) MunerisCallBacks.Instance.ShowBottomMunerisBannerAd();
 		
         root.SetActive(b);
         _isOpeningPopUp = b;

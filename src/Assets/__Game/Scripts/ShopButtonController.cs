@@ -34,6 +34,7 @@ public class ShopButtonController : MonoBehaviour {
 	}
 
     void OnDestroy() {
+        GameController.GameStateChanged -= gameStateChange;
         removeListeners();
     }
 

@@ -77,7 +77,7 @@ public class SlotHandleController : MonoBehaviour {
 					}
 					return false;
 				} else {
-					return true;
+					return Input.touchCount > 0 || Input.GetMouseButtonDown(0);
 				}
 			}
 		}

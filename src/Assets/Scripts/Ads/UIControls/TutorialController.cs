@@ -64,7 +64,7 @@ public class TutorialController : MonoBehaviour {
 	}
 	
 	public static void ShowTutorial (string tutorialName){
-		if(showList.Count > 0)return;
+		if(showList.Contains(tutorialName))return;
 
 		if(PlayerPrefs.GetInt(TutorialMaps[tutorialName].saveName,0) == 0){
 			if(!showList.Contains(tutorialName))
@@ -116,6 +116,7 @@ public class TutorialController : MonoBehaviour {
 	}
 
 	public void closeTutorial(string tutorialName){
+		CancelInvoke("autoCloseTutorial");
 		TutorialMaps[currentTutorialName].tutorialInfo[_currentStep].ts_root.Play(false);
 	}
 
