@@ -138,6 +138,16 @@ public class AroundTableTests {
 		Play.NoScriptThrew ();
 	}
 
+	// a scene without the Muneris object: the callbacks are still made and registered
+	[Fact]
+	public void WithoutTheMunerisObjectTheCallbacksStillRegister () {
+		Host.PlayerPrefsPath = Play.NewPrefs ();
+		Host.LoadScene (() => new GameObject ("MunerisCallBacks").AddComponent<MunerisCallBacks> ());
+		Host.Frame ();
+		Play.NoScriptThrew ();
+		Assert.NotNull (MunerisCallBacks.Instance.MessageDelegate);
+	}
+
 	// 24
 	[Fact]
 	public void TheTableIsBackByTypeAndPlaceAfterAPauseOrAQuit () {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,22 @@ public class SavedDataTests {
 		Assert.False (PlayerData.hasJackpot_5);
 		Assert.NotEqual ("7", PlayerPrefs.GetString ("playerLevel"));
 		Assert.DoesNotContain ("some day", PlayerPrefs.GetString ("firstTimeLoginDate"));
+	}
+
+	// the first login's date, saved on a Korean phone, read after the phone switched to English
+	[Fact]
+	public void TheFirstLoginDateIsReadAfterTheLocaleChanges () {
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			string prefs = Play.NewPrefs ();
+			CultureInfo.CurrentCulture = new CultureInfo ("ko-KR");
+			Play.Start (prefs).Close ();
+			CultureInfo.CurrentCulture = new CultureInfo ("en-US");
+			Play.Start (prefs).Run ("wait 1");
+			Play.NoScriptThrew ();
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Theory]

@@ -31,9 +31,9 @@ public class MunerisCallBacks : MonoBehaviour {
 
     void Start() {
         DontDestroyOnLoad(gameObject);
-        GameObject munerisGO = FindObjectOfType<MunerisGameObject>().gameObject;
+        MunerisGameObject munerisGO = FindObjectOfType<MunerisGameObject>();
         if (munerisGO != null) {
-            DontDestroyOnLoad(munerisGO);
+            DontDestroyOnLoad(munerisGO.gameObject);
         }
 
         ADDelegate = new MunerisADDelegate();
@@ -100,7 +100,7 @@ public class MunerisCallBacks : MonoBehaviour {
         _mainMenuTakeOverTimer = time;
         while (_mainMenuTakeOverTimer >= 0) {
             _mainMenuTakeOverTimer -= Time.deltaTime;
-            yield return new WaitForSeconds (Time.deltaTime);
+            yield return null;
         }
         _showNextMainMenuTakeOver = true;
     }
@@ -127,7 +127,7 @@ public class MunerisCallBacks : MonoBehaviour {
     * Simple show, Hide
     */
     public void ShowBottomMunerisBannerAd() {    
-        if (ADDelegate.BannerAdView == null) {
+        if (ADDelegate == null || ADDelegate.BannerAdView == null) {
             return;
         }
         
@@ -143,7 +143,7 @@ public class MunerisCallBacks : MonoBehaviour {
     */
     public void HideBottomMunerisBannerAd() {
         AppEvents.Report("banner");
-        if (ADDelegate.BannerAdView == null) {
+        if (ADDelegate == null || ADDelegate.BannerAdView == null) {
             return;
         }
         

@@ -80,7 +80,7 @@ public class NoticePopUpController : MonoBehaviour {
 	}
 
 	private void enablePopUp(bool b){
-		MunerisCallBacks.Instance.ShowBottomMunerisBannerAd ();
+		if (b) MunerisCallBacks.Instance.ShowBottomMunerisBannerAd ();
 		root.SetActive (b);
 		_isOpeningPopUp = b;
 	}

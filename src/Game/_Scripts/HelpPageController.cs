@@ -58,7 +58,7 @@ public class HelpPageController : MonoBehaviour {
 	}
 
 	private void enableHelpPage(bool b){
-		MunerisCallBacks.Instance.ShowTakeOver();
+		if(b) MunerisCallBacks.Instance.ShowTakeOver();
 		root.SetActive(b);
 		_inHelpPage = b;
     }

@@ -17,7 +17,7 @@ public sealed class TEA : iTEA
             uint[] KeyBytes = FormatKey(md5.Encrypt(Key));
 
             // Convert the data into a byte[] array
-            byte[] DataBytes = Encoding.ASCII.GetBytes(Data);
+            byte[] DataBytes = Encoding.UTF8.GetBytes(Data);
             if (DataBytes.Length % 8 != 0)
             {
                 // Need to padd out the data-array to the correct size.
@@ -85,7 +85,7 @@ public sealed class TEA : iTEA
                 ResultString += ConvertUIntToString(v[0]) + ConvertUIntToString(v[1]);
             }
 
-            return ResultString.Replace("\0", string.Empty);
+            return Encoding.UTF8.GetString(Array.ConvertAll(ResultString.Replace("\0", string.Empty).ToCharArray(), c => (byte)c));
         }
 		catch(Exception ex)
         {

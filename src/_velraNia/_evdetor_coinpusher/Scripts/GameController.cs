@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 using Muneris;
 using Muneris.VirtualStore;
 using System.Collections.Generic;
@@ -276,6 +277,10 @@ public class GameController : MonoBehaviour {
         this.removeListeners ();
     }
 
+    void OnDestroy () {
+        CoinKiller.CoinKilled -= this.CoinDestroyedEvent;
+    }
+
     void OnApplicationPause ( bool pause ) {
         if ( pause ) {
             this.saveAll ();
@@ -301,7 +306,7 @@ public class GameController : MonoBehaviour {
         if ( NotificationController.IsNotificationOnline () ) {
             int lackCoinCount = this.coinsMax - this.coinsAvailable;
             if ( lackCoinCount > 0 ) {
-                int regenSeconds = ( int ) ( lackCoinCount * this.coinsRegenerationSeconds_offline );
+                int regenSeconds = ( int ) ( lackCoinCount * ( this._boughtReduceGenCoinTime ? this.coinsRegenerationSeconds_offline / 2 : this.coinsRegenerationSeconds_offline ) );
                 Debug.Log ( "Seconds left to have remaingin offline coins: " + regenSeconds );
                 NotificationController.ShowStatusBarNotification (
                     String.Empty,
@@ -402,7 +407,6 @@ public class GameController : MonoBehaviour {
 
             if ( killerMode == CoinKiller.KillerMode.CollectCoin ) {
                 #region Logger
-                FlurryController.LogEvent ( "Coin Dozer - Collect Item", "type", cC.coinType.ToString () );
                 FlurryController.LogEvent ( "Coin Drop", "Drop Side", "Collector" );
                 #endregion
                 this._coinsDroppedTogether++;
@@ -474,9 +478,6 @@ public class GameController : MonoBehaviour {
             }
         } else {
             if ( killerMode == CoinKiller.KillerMode.CollectCoin ) {
-                #region Logger
-                FlurryController.LogEvent ( "Coin Dozer - Collect Item", "type", cC.coinType.ToString () );
-                #endregion
                 switch ( cC.coinType ) {
                     case CoinController.CoinType.Function_Extend:
                         this.pusherController.extendCount++;
@@ -551,11 +552,13 @@ public class GameController : MonoBehaviour {
     void checkSecondDayLogin () {
         if ( PlayerData.firstTimeLoginDate == string.Empty ) {
             DateTime curTime = DateTime.Now;
-            PlayerData.firstTimeLoginDate = curTime.ToString ();
+            PlayerData.firstTimeLoginDate = curTime.ToString ( CultureInfo.InvariantCulture );
         }
 
-        int targetSec = 88640;
-        TimeSpan span = TimeManager.GetCurrentDateTime () - DateTime.Parse ( PlayerData.firstTimeLoginDate );
+        int targetSec = 86400;
+        DateTime firstTimeLogin;
+        DateTime.TryParse ( PlayerData.firstTimeLoginDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out firstTimeLogin );
+        TimeSpan span = TimeManager.GetCurrentDateTime () - firstTimeLogin;
         float time_past_Sec = ( float ) span.TotalSeconds;
 
         if ( time_past_Sec >= targetSec && time_past_Sec < targetSec * 2 ) {
@@ -630,8 +633,8 @@ public class GameController : MonoBehaviour {
     void checkBackBtnClicked () {
         if ( Input.GetKeyDown ( KeyCode.Escape ) ) {
             #region Munerismodification
-            if(jc != null)
-                jc.CallStatic<bool> ( "onBackPressed" );
+            if(jc != null && jc.CallStatic<bool> ( "onBackPressed" ))
+                return;
             #endregion
             if ( this._isInCollectionSubPanel ) {
                 this.enableSubPanel ( false );
