@@ -354,21 +354,6 @@ public class AroundTableTests {
 		Play.NoScriptThrew ();
 	}
 
-	// a notice closed while an event pop-up shows: the one queued behind it still gets its four seconds
-	[Fact]
-	public void ANoticeClosedDuringAnEventPopUpLeavesTheNextItsTime () {
-		Game game = Play.Start ();
-		game.Run ("wait 1", "click notice_Close", "click tutorial_click", "wait 6", "click tutorial_click", "wait 1");
-		game.gc.costumes.awardStamp ("Daily");	// two more stamps: two pop-ups, one after the other
-		game.gc.costumes.awardStamp ("Daily");
-		game.Run ("wait 1", "message text Hi Hello there", "wait 0.5", "click notice_Close", "wait 5.5");
-		Assert.Equal ("uiLabel_OneStamp: +20", game.Line ("uiLabel_OneStamp"));
-		game.Run ("wait 3");
-		Assert.Null (game.Line ("uiLabel_OneStamp"));
-		Assert.Equal ("label_coins: 00000055", game.Line ("label_coins"));
-		Play.NoScriptThrew ();
-	}
-
 	[Fact]
 	public void WithNoBannerTheCrossPromotionStaysLoadingAndBackClosesIt () {
 		Game game = Ready (Play.Start ());

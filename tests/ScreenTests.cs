@@ -168,6 +168,20 @@ public class ScreenTests {
 		Play.NoScriptThrew ();
 	}
 
+	// a notice closed while an event pop-up shows: the one queued behind it still gets its four seconds
+	[Fact]
+	public void ANoticeClosedDuringAnEventPopUpLeavesTheNextItsTime () {
+		Game game = Ready (Play.Start ());
+		game.gc.costumes.awardStamp ("Daily");	// two more stamps: two pop-ups, one after the other
+		game.gc.costumes.awardStamp ("Daily");
+		game.Run ("wait 1", "message text Hi Hello there", "wait 0.5", "click notice_Close", "wait 5.5");
+		Assert.Equal ("uiLabel_OneStamp: +20", game.Line ("uiLabel_OneStamp"));
+		game.Run ("wait 3");
+		Assert.Null (game.Line ("uiLabel_OneStamp"));
+		Assert.Equal ("label_coins: 00000055", game.Line ("label_coins"));
+		Play.NoScriptThrew ();
+	}
+
 	// a new day's stamps are given once, though the app was killed in the background after them
 	[Fact]
 	public void ADaysStampsAreGivenOnceThoughTheAppIsKilled () {
