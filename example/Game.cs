@@ -35,6 +35,11 @@ public class Game {
 		if (w.Length == 0 || this.Ended) {
 			return string.Empty;
 		}
+		// the words each command needs after its name
+		int needed = w[0] == "message" ? 2 : new[] { "wait", "tap", "click", "push", "key" }.Contains (w[0]) ? 1 : 0;
+		if (w.Length <= needed) {
+			return w[0] + " needs " + needed + (needed == 1 ? " argument" : " arguments");
+		}
 		switch (w[0]) {
 		case "wait":
 			Host.Run (float.Parse (w[1], System.Globalization.CultureInfo.InvariantCulture));

@@ -59,7 +59,7 @@ public class PopUpController : MonoBehaviour
     string calculateTimeText(float time)
     {
         int minutes = 0;
-        while (time > 60)
+        while (time >= 60)
         {
             time -= 60;
             minutes++;

@@ -9,9 +9,10 @@ public sealed class clsMd5
 
 		MD5 privCryptoServices = new MD5CryptoServiceProvider();
 
-		originalBytes = System.Text.Encoding.Default.GetBytes(originalData);
+		originalBytes = System.Text.Encoding.UTF8.GetBytes(originalData);
 
 		hashedBytes = privCryptoServices.ComputeHash(originalBytes);
+		privCryptoServices.Clear();
 
 		return System.BitConverter.ToString(hashedBytes);
 	}

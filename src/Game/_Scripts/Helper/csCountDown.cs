@@ -40,7 +40,7 @@ public class csCountDown : MonoBehaviour
 		long second = (long)Math.Floor((double)(time / TicksPerSecond));
 		time -= second * TicksPerSecond;
 		
-		countDown = string.Format("{0} Days, {1} Hours, {2} Minutes, {3} Seconds til launch.", day, hour - 1, minute, second);
+		countDown = string.Format("{0} Days, {1} Hours, {2} Minutes, {3} Seconds til launch.", day, hour, minute, second);
 
 
 
