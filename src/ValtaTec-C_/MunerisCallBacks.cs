@@ -17,7 +17,7 @@ public class MunerisCallBacks : MonoBehaviour {
     public static MunerisCallBacks Instance {
         get {
             if (_instance == null) {
-                _instance = (MunerisCallBacks)FindObjectOfType<MunerisCallBacks>();
+                _instance = FindObjectOfType<MunerisCallBacks>();
             }
             return _instance;
         }
@@ -131,9 +131,7 @@ public class MunerisCallBacks : MonoBehaviour {
             return;
         }
         
-        if (ADDelegate != null && ADDelegate.BannerAdView != null) {
-            Instance.ADDelegate.BannerAdView.Show(UIPosition.BOTTOM_CENTER);
-        }
+        Instance.ADDelegate.BannerAdView.Show(UIPosition.BOTTOM_CENTER);
     }
 
     /**
@@ -147,9 +145,7 @@ public class MunerisCallBacks : MonoBehaviour {
             return;
         }
         
-        if (ADDelegate != null && ADDelegate.BannerAdView != null) {
-            Instance.ADDelegate.BannerAdView.Hide();
-        }
+        Instance.ADDelegate.BannerAdView.Hide();
     }
 
     private void OnApplicationFocus(bool focusStatus) {

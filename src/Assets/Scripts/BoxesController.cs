@@ -56,7 +56,8 @@ public class BoxesController : MonoBehaviour {
 			box.gameObject.SetActiveRecursively( true );
 			box.jackPotAmount = UnityEngine.Random.Range( 100, 300 );
 		}
-		( jackPotBox = boxes[ UnityEngine.Random.Range( 0, boxes.Count ) ] ).jackPotAmount = gameController.accumulatedJackPot;
+		jackPotBox = boxes[ UnityEngine.Random.Range( 0, boxes.Count ) ];
+		jackPotBox.jackPotAmount = gameController.accumulatedJackPot;
 	}
 	
 }

@@ -69,7 +69,7 @@ public class CostumeController : MonoBehaviour
         orgCostumeInfo = new List<CostumeInfo>();
         for(int i = 0; i < costumeInfo.Count; i ++)
         {
-           CostumeInfo theInfo = (CostumeInfo)costumeInfo[i];          
+           CostumeInfo theInfo = costumeInfo[i];          
            CostumeInfo copyInfo = new CostumeInfo();
            copyInfo.costumeMode = theInfo.costumeMode;
            copyInfo.spriteIndex = theInfo.spriteIndex;
@@ -134,7 +134,7 @@ public class CostumeController : MonoBehaviour
     {
         if(cM == CostumeMode.UNLOCKED)
         {
-            return costumeInfo.FindAll(cI => { bool unlocked = true; return cI.unlocked == unlocked;});
+            return costumeInfo.FindAll(cI => cI.unlocked);
         }
         return costumeInfo.FindAll(cI => {return cI.costumeMode == cM;});
     }

@@ -36,8 +36,8 @@ public class DressUpActivator : MonoBehaviour
 			Application.platform == RuntimePlatform.OSXEditor ||
 			Application.platform == RuntimePlatform.WindowsPlayer)
 		{
-			var x = (float)Input.mousePosition.x;
-			var y = (float)Input.mousePosition.y;
+			var x = Input.mousePosition.x;
+			var y = Input.mousePosition.y;
 			touchRay = UnityEngine.Camera.main.ScreenPointToRay(new Vector3 (x, y, 0));
 		}
 		else if (Application.platform == RuntimePlatform.IPhonePlayer ||    

@@ -23,8 +23,7 @@ public class HUDFPS : MonoBehaviour
 		// Interval ended - update GUI text and start new interval
         if( timeleft <= 0.0 ) {
             float fps = accum/frames;
-            string format = string.Format("{0:F2} FPS",fps);
-            label.text = format;
+            label.text = string.Format("{0:F2} FPS",fps);
 			
 			timeleft = updateInterval;
 			accum = 0.0f;

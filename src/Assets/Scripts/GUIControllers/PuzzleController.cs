@@ -171,8 +171,7 @@ public class PuzzleController : MonoBehaviour {
         // Remove any fully collected puzzles - should always be called after awarding a piece
         puzzles.RemoveAll( delegate(PuzzleData obj) 
         { 
-            bool trueVar = true;
-            return (obj.empty() == trueVar);
+            return obj.empty();
         });
 
         // Save to disk

@@ -57,7 +57,6 @@ public class ShopButtonController : MonoBehaviour {
 	
 	public void RefreshUI() {
 
-        int itemNum = 0;
         Localization local = Localization.instance;
 
         gameObject.GetComponent<UIButton>().enabled = true;
@@ -98,7 +97,6 @@ public class ShopButtonController : MonoBehaviour {
                 break;
 			case enShopButtonFunction.Slot_11:
 
-				itemNum = gameController.inventoryController.powerUpCount_Puzzles_05Min;
                 itemName.text = local.Get("Spare Gift Box");
                 itemDescription.text = local.Get("desc_powerup_spare_1Min_5Set");
                 itemCost.text = UpdatePrice();
@@ -108,7 +106,6 @@ public class ShopButtonController : MonoBehaviour {
 				break;
             case enShopButtonFunction.JellyBean_16:
 
-				itemNum = gameController.inventoryController.powerUpCount_Puzzles_15Min;
                 itemName.text = local.Get("Jelly Beans Gift Box");
                 itemDescription.text = local.Get("desc_powerup_jackpot_5Set");
                 itemCost.text = UpdatePrice();
@@ -118,7 +115,6 @@ public class ShopButtonController : MonoBehaviour {
 				break;
             case enShopButtonFunction.WallPack1_6:
 
-				itemNum = gameController.inventoryController.powerUpCount_Wall_1Min;
                 itemName.text = local.Get("Wall Pack");
                 itemDescription.text = local.Get("desc_powerup_wall_1Min");
                 itemCost.text = UpdatePrice();
@@ -173,8 +169,6 @@ public class ShopButtonController : MonoBehaviour {
 	
 	void OnClick() {
 		
-        int itemNum = 0;
-
 		switch (buttonFunction) {
 			case enShopButtonFunction.Coins210_1:
 

@@ -108,7 +108,7 @@ public sealed class TEA : iTEA
         {
             v0 += (((v1 << 4) ^ (v1 >> 5)) + v1) ^ (sum + k[sum & 3]);
             sum += n;
-            v1 += (((v0 << 4) ^ (v0 >> 5)) + v0) ^ (sum + k[((int)((uint)sum >> 11)) & 3]);
+            v1 += (((v0 << 4) ^ (v0 >> 5)) + v0) ^ (sum + k[((int)(sum >> 11)) & 3]);
         }
 
         v[0] = v0;
@@ -123,7 +123,7 @@ public sealed class TEA : iTEA
 
         while (sum > 0)
         {
-            v1 -= (((v0 << 4) ^ (v0 >> 5)) + v0) ^ (sum + k[((int)((uint)sum >> 11)) & 3]);
+            v1 -= (((v0 << 4) ^ (v0 >> 5)) + v0) ^ (sum + k[((int)(sum >> 11)) & 3]);
             sum -= n;
             v0 -= (((v1 << 4) ^ (v1 >> 5)) + v1) ^ (sum + k[sum & 3]);
 
@@ -158,13 +158,7 @@ public sealed class TEA : iTEA
 
     private string ConvertByteToHex(byte bByte)
     {
-        string sReturn = string.Empty;
-		
-		int i = bByte;
-		
-		sReturn += string.Format("{0:x2}", Convert.ToUInt32(i.ToString()));
-		
-        return sReturn;
+        return string.Format("{0:x2}", bByte);
     }
 
     private uint ConvertStringToUInt_OLD(string Input)
@@ -189,20 +183,10 @@ public sealed class TEA : iTEA
 
     private uint ConvertBytesToUInt(byte a, byte b, byte c, byte d)
     {
-        uint i;
-		char utf8 = (char)a;
-		
-        i = utf8;
-		
-		utf8 = (char)b;
-        i += ((uint)utf8 << 8);
-		
-		utf8 = (char)c;
-        i += ((uint)utf8 << 16);
-		
-		utf8 = (char)d;
-        i += ((uint)utf8 << 24);
-		
+        uint i = a;
+        i += ((uint)b << 8);
+        i += ((uint)c << 16);
+        i += ((uint)d << 24);
         return i; ;
     }
 

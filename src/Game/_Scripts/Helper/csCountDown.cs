@@ -20,10 +20,6 @@ public class csCountDown : MonoBehaviour
 	void Update ()
 	{
 		DateTime launchDate		= new DateTime(2013, 1, 1);
-
-		long sales 	= ((((launchDate.Ticks))));
-
-        launchDate	= new DateTime(sales);
 		DateTime Now = DateTime.Now;
 		
 		

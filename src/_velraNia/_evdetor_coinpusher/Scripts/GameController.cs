@@ -155,7 +155,6 @@ public class GameController : MonoBehaviour {
 
     public static void ShowMunerisMSG ( string title, string msg ) {
         Debug.Log ( "- Show Muneris msg" );
-        Localization l = Localization.instance;
         NoticePopUpController.ShowNoticePopUp ( new NoticePopUpInfo (
             title, msg ), false );
         _SharedInstance.saveAll ();
@@ -709,8 +708,6 @@ public class GameController : MonoBehaviour {
 
         #region OfflineRegen Message
         if(cAd >= 1) {
-            Localization localizer = Localization.instance;
-
             OfflineRegenViewController.ShowOfflineRegenPopUp ( cAd );
         }
         #endregion
@@ -1081,7 +1078,7 @@ public class GameController : MonoBehaviour {
                 this.coinsAvailable++;
             }
         }
-        this.coinRegenSlider.sliderValue = ( this.coinsAvailable < this.coinsMax ) ? this.coinRegenSlider.sliderValue = 1 - ( this._coinsRegenTimeOut )
+        this.coinRegenSlider.sliderValue = ( this.coinsAvailable < this.coinsMax ) ? 1 - ( this._coinsRegenTimeOut )
                                                                                              / ( this._boughtReduceGenCoinTime
                                                                                                  ? this.coinRegenerationSeconds / 2
                                                                                                  : this.coinRegenerationSeconds ) : 1.0f;

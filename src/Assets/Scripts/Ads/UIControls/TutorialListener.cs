@@ -5,7 +5,6 @@ using System;
 public class TutorialListener : MonoBehaviour {
 
 	public static Action OnFinishTutorialToNextStep;
-	static Dictionary<string,int> bc;
 	
 	void Awake (){
 		addListener ();
