@@ -59,30 +59,30 @@ public class CoinKiller : MonoBehaviour
 
                         ParticleSystem ps = effect.GetComponent<ParticleSystem>();
 
-                        string powerupMC = string.Empty;
+                        string powerupIcon = string.Empty;
                         switch(coinController.coinType)
                         {
                             case CoinController.CoinType.Plush_Odie:
-                                powerupMC= "UI_Icon_Odie";
+                                powerupIcon= "UI_Icon_Odie";
                                 break;
                             case CoinController.CoinType.Plush_Arlene:
-                                powerupMC= "UI_Icon_Arlene";
+                                powerupIcon= "UI_Icon_Arlene";
                                 break;
                             case CoinController.CoinType.Plush_Orson:
-                                powerupMC= "UI_Icon_Orson";
+                                powerupIcon= "UI_Icon_Orson";
                                 break;
                             case CoinController.CoinType.XP_15:
-                                powerupMC= "UI_Icon_Pizza";
+                                powerupIcon= "UI_Icon_Pizza";
                                 break;
                             case CoinController.CoinType.XP_30:
-                                powerupMC= "UI_Icon_Hotdog";
+                                powerupIcon= "UI_Icon_Hotdog";
                                 break;
                             case CoinController.CoinType.XP_50:
-                                powerupMC = "UI_Icon_Burger";
+                                powerupIcon = "UI_Icon_Burger";
                                 break;
                         }
                         
-                        ps.renderer.material.mainTexture = (Texture)Resources.Load("Powerup/"+powerupMC);
+                        ps.renderer.material.mainTexture = (Texture)Resources.Load("Powerup/"+powerupIcon);
                     }
                     
                 }

@@ -4,7 +4,7 @@ public class EventPopUpClass {
 
 	public EventPopUpType eventPopUpType;
 	public string spriteName;
-	public UIAtlas atlasName;
+	public UIAtlas atlas;
 	public int ownedStamp;
 
 	public EventPopUpClass (EventPopUpType ept)
@@ -22,16 +22,16 @@ public class EventPopUpClass {
 	{
 	}
 
-	public EventPopUpClass(EventPopUpType ept, string spriteName, UIAtlas atlasName)
-		: this(ept, spriteName, atlasName, 0)
+	public EventPopUpClass(EventPopUpType ept, string spriteName, UIAtlas atlas)
+		: this(ept, spriteName, atlas, 0)
 	{
 	}
 
-	public EventPopUpClass(EventPopUpType ept, string spriteName, UIAtlas atlasName, int ownedStamp)
+	public EventPopUpClass(EventPopUpType ept, string spriteName, UIAtlas atlas, int ownedStamp)
 	{
 		this.eventPopUpType = ept;
 		this.spriteName = spriteName;
-		this.atlasName = atlasName;
+		this.atlas = atlas;
 		this.ownedStamp = ownedStamp;
 	}
 }

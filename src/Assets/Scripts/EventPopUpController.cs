@@ -167,7 +167,7 @@ public class EventPopUpController : MonoBehaviour {
 			break;
 		case EventPopUpType.GetPuzzle:
 			showGetPuzzle(true, 
-			              _eventPopUpList[0].atlasName, _eventPopUpList[0].spriteName);
+			              _eventPopUpList[0].atlas, _eventPopUpList[0].spriteName);
 			break;
 		case EventPopUpType.LevelUp:
 			showLevelUp(true);
@@ -241,9 +241,9 @@ public class EventPopUpController : MonoBehaviour {
 		showGetPuzzle (b, currentPuzzleAtlas, currentPuzzleSprite);
 	}
 	
-	void showGetPuzzle(bool b, UIAtlas atlasName, string spriteName)
+	void showGetPuzzle(bool b, UIAtlas atlas, string spriteName)
 	{
-		uis_GetPuzzle.atlas = atlasName;
+		uis_GetPuzzle.atlas = atlas;
 		uis_GetPuzzle.spriteName = spriteName;
 		uis_GetPuzzle.MakePixelPerfect ();
 		
@@ -254,7 +254,7 @@ public class EventPopUpController : MonoBehaviour {
 			ts_GetPuzzleDialog.duration = 0.5f;
 			ts_GetPuzzleDialog.method = UITweener.Method.BounceIn;
 			
-			currentPuzzleAtlas = atlasName;
+			currentPuzzleAtlas = atlas;
 			currentPuzzleSprite = spriteName;
 			_showingPuzzle = true;
 		} else {

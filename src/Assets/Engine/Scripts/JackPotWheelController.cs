@@ -39,28 +39,28 @@ public class JackPotWheelController : MonoBehaviour {
 			spinSpeed -= Time.deltaTime * 15f;
 			jackPotWheel.Rotate(new Vector3(0,1,0), Time.deltaTime * spinSpeed,Space.World);
 			
-			float twentyDegrees = jackPotWheel.localRotation.eulerAngles.x - 15;
+			float wheelAngle = jackPotWheel.localRotation.eulerAngles.x - 15;
 			
-			if(twentyDegrees < 0f){ twentyDegrees += 360f; }
+			if(wheelAngle < 0f){ wheelAngle += 360f; }
 			
-			int value = (int)twentyDegrees/30;
+			int segment = (int)wheelAngle/30;
 			
 			string tempColour = string.Empty;
 			
 			// Green
-			if(value == 0){ tempColour = "GREEN"; }
+			if(segment == 0){ tempColour = "GREEN"; }
 			// Purple
-			if(value == 1){ tempColour = "PURPLE"; }
+			if(segment == 1){ tempColour = "PURPLE"; }
 			// Orange
-			if(value == 2){ tempColour = "ORANGE"; }
+			if(segment == 2){ tempColour = "ORANGE"; }
 			// Green
-			if(value == 8){ tempColour = "GREEN"; }
+			if(segment == 8){ tempColour = "GREEN"; }
 			// Purple
-			if(value == 9){ tempColour = "PURPLE"; }
+			if(segment == 9){ tempColour = "PURPLE"; }
 			// Orange
-			if(value == 10){ tempColour = "ORANGE"; }
+			if(segment == 10){ tempColour = "ORANGE"; }
 			// Purple
-			if(value == 11){ tempColour = "PURPLE"; }
+			if(segment == 11){ tempColour = "PURPLE"; }
 			
 			// Play the sound effect
 			if(tempColour != COLOUR){

@@ -28,11 +28,11 @@ public class RatingViewController : MonoBehaviour
 
 	private void Start()
 	{
-		int rate = PlayerPrefs.GetInt("popup10");
-		PlayerPrefs.SetInt("popup10", rate+1);
-		if(rate % 10==0 || rate==1)
+		int launchCount = PlayerPrefs.GetInt("popup10");
+		PlayerPrefs.SetInt("popup10", launchCount+1);
+		if(launchCount % 10==0 || launchCount==1)
 		{
-			if(rate!=0)
+			if(launchCount!=0)
 			{
 				showAskForReview();
 			}

@@ -101,13 +101,13 @@ public sealed class TEA : iTEA
     private void code(uint[] v, uint[] k)
     {
 
-        uint v0 = v[0], v1 = v[1], sum = 0, n = 2654435769;
-        uint sumLimit = n * 8;
+        uint v0 = v[0], v1 = v[1], sum = 0, delta = 2654435769;
+        uint sumLimit = delta * 8;
 
         while (sum != sumLimit)
         {
             v0 += (((v1 << 4) ^ (v1 >> 5)) + v1) ^ (sum + k[sum & 3]);
-            sum += n;
+            sum += delta;
             v1 += (((v0 << 4) ^ (v0 >> 5)) + v0) ^ (sum + k[((int)(sum >> 11)) & 3]);
         }
 
@@ -117,14 +117,14 @@ public sealed class TEA : iTEA
 
     private void decode(uint[] v, uint[] k)
     {
-        uint v0 = v[0], v1 = v[1], n = 2654435769;
-        uint sum = n * 8;
+        uint v0 = v[0], v1 = v[1], delta = 2654435769;
+        uint sum = delta * 8;
 
 
         while (sum > 0)
         {
             v1 -= (((v0 << 4) ^ (v0 >> 5)) + v0) ^ (sum + k[((int)(sum >> 11)) & 3]);
-            sum -= n;
+            sum -= delta;
             v0 -= (((v1 << 4) ^ (v1 >> 5)) + v1) ^ (sum + k[sum & 3]);
 
         }

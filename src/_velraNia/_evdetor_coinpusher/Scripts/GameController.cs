@@ -686,29 +686,29 @@ public class GameController : MonoBehaviour {
 
     void handleOfflineCoinRegen () {
         TimeSpan span = DateTime.Now - PlayerData.lastDateTimePlayed;
-        int c = Mathf.Max (
+        int coinsRegenerated = Mathf.Max (
             ( int ) ( span.TotalSeconds / ( this._boughtReduceGenCoinTime ? this.coinsRegenerationSeconds_offline / 2 : this.coinsRegenerationSeconds_offline ) )
             , 0 );
-        int cAd = 0;
+        int coinsAdded = 0;
 
         if ( this.coinsAvailable < this.coinsMax ) {
-            if ( this.coinsAvailable + c <= this.coinsMax ) {
-                this.coinsAvailable += c;
-                cAd = c;
+            if ( this.coinsAvailable + coinsRegenerated <= this.coinsMax ) {
+                this.coinsAvailable += coinsRegenerated;
+                coinsAdded = coinsRegenerated;
             } else {
-                cAd = this.coinsMax - this.coinsAvailable;
+                coinsAdded = this.coinsMax - this.coinsAvailable;
                 this.coinsAvailable = this.coinsMax;
             }
         }
 
         Debug.Log ( span.TotalSeconds + " seconds passed since last login" );
         Debug.Log ( this.coinsRegenerationSeconds_offline + " regeneration interval" );
-        Debug.Log ( c + " coins added from off-line regeneration." );
+        Debug.Log ( coinsRegenerated + " coins added from off-line regeneration." );
 
 
         #region OfflineRegen Message
-        if(cAd >= 1) {
-            OfflineRegenViewController.ShowOfflineRegenPopUp ( cAd );
+        if(coinsAdded >= 1) {
+            OfflineRegenViewController.ShowOfflineRegenPopUp ( coinsAdded );
         }
         #endregion
     }
