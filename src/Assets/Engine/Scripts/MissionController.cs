@@ -83,11 +83,11 @@ public class MissionController : MonoBehaviour {
 	
 	// DateTime times are stored as the number of 100-nanosecond intervals that have elapsed since 12:00:00 midnight,
 	//   January 1, 0001. 
-	private const long TicksPerDay = 864000000000;		// ticks per day
-	private const long TicksPerHour = 36000000000;		// ticks per hour
-	private const long TicksPerMinute = 600000000;		// ticks per minute
-	private const long TicksPerSecond = 10000000;		// ticks per second
-	private const long TicksPerMillSec = 10000;			// ticks per millisecond
+	private const long TicksPerDay = TimeSpan.TicksPerDay;
+	private const long TicksPerHour = TimeSpan.TicksPerHour;
+	private const long TicksPerMinute = TimeSpan.TicksPerMinute;
+	private const long TicksPerSecond = TimeSpan.TicksPerSecond;
+	private const long TicksPerMillSec = TimeSpan.TicksPerMillisecond;
 	
 	private int _coinCount;
 	
